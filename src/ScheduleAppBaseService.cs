@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using Jalrinix.Schedule.Localization;
+using Microsoft.AspNetCore.Http;
+using Volo.Abp.Application.Services;
+using Volo.Abp.Users;
+
+namespace Jalrinix.Schedule;
+
+public abstract class ScheduleAppBaseService:ApplicationService
+{
+   
+    private IHttpContextAccessor _httpContextAccessor;
+    protected IHttpContextAccessor httpContextAccessor =>
+            LazyServiceProvider.LazyGetRequiredService<IHttpContextAccessor>();
+    
+    protected ScheduleAppBaseService()
+    {
+        LocalizationResource = typeof(ScheduleResource);
+        ObjectMapperContext = typeof(ScheduleApplicationModule);
+    }
+
+    public string GetImie()
+    {
+        var httpContext = httpContextAccessor.HttpContext;
+        var imei = (string)httpContext.Request.Headers["Imei"];
+        return imei;
+    }
+
+    public bool CheckUser(List<Guid> userIds, string imei)
+    {
+        
+        //如果登录用户id为空，则需要先进行各种校验。
+        if(CurrentUser.Id != null)
+        {
+            if (!userIds.Contains(CurrentUser.Id.Value))
+            {
+                return false;
+            }
+        }
+        else if (imei!=GetImie())
+        {
+            return false;
+        }
+
+        return true;
+    }
+}
