@@ -203,15 +203,6 @@ public class ScheduleApplicationAutoMapperProfile : Profile
             .Ignore(x => x.Id)
             .Ignore(x => x.TenantId);
         CreateMap<WorkItemFile, WorkItemFileDto>();
-        
-        CreateMap<ScheduleFileCreateDto, ScheduleFile>()
-            .IgnoreFullAuditedObjectProperties()
-            .Ignore(x => x.Id)
-            .Ignore(x => x.TenantId);
-        CreateMap<ScheduleFileUpdateDto, ScheduleFile>()
-            .IgnoreFullAuditedObjectProperties()
-            .Ignore(x => x.Id)
-            .Ignore(x => x.TenantId);
 
                 // Lookup maps fill DisplayName from one chosen member. The key comes from the
                 // source by name matching, so each source needs a member that matches the key.
@@ -328,5 +319,12 @@ public class ScheduleApplicationAutoMapperProfile : Profile
             .ForMember(dest => dest.DisplayName, opt => opt.MapFrom(src => src.BusinessType));
         CreateMap<WorkItemTemp, Jalrinix.Schedule.Shared.LookupDto<System.Guid?>>()
             .ForMember(dest => dest.DisplayName, opt => opt.MapFrom(src => src.Name));
+        CreateMap<ScheduleTempUses.ScheduleTempUseCreateDto, ScheduleTempUses.ScheduleTempUse>()
+            .Ignore(x => x.Id)
+            .Ignore(x => x.TenantId);
+        CreateMap<ScheduleTempUses.ScheduleTempUseUpdateDto, ScheduleTempUses.ScheduleTempUse>()
+            .Ignore(x => x.Id)
+            .Ignore(x => x.TenantId);
+        CreateMap<ScheduleTempUses.ScheduleTempUse, ScheduleTempUses.ScheduleTempUseDto>();
     }
 }

@@ -39,8 +39,7 @@ namespace Jalrinix.Schedule.ScheduleTemps
 
         public virtual async Task<ScheduleTempWithNavigationPropertiesDto> GetWithNavigationPropertiesAsync(Guid id)
         {
-            await Task.CompletedTask;
-            throw new Exception();
+            return ObjectMapper.Map<ScheduleTempWithNavigationProperties, ScheduleTempWithNavigationPropertiesDto>(await _scheduleTempRepository.GetWithNavigationPropertiesAsync(id));
         }
 
         

@@ -163,7 +163,7 @@ namespace Jalrinix.Schedule.Schedules
                     };
                 }
 
-                var scheduleIds = scheduleList.Select(x => x.Id);
+                var scheduleIds = scheduleList.Select(x => x.Id).Distinct();
                 //获取计划关联下的所有用户Map
                 var userModels = await _userMapper.MapByIdsAsync(userIds.ToArray());
                 foreach (var scheduleId in scheduleIds)
@@ -265,7 +265,7 @@ namespace Jalrinix.Schedule.Schedules
                     };
                 }
 
-                var scheduleIds = scheduleList.Select(x => x.Id);
+                var scheduleIds = scheduleList.Select(x => x.Id).Distinct();
                 var userModels = await _userMapper.MapByIdsAsync(userIds.ToArray());
                 foreach (var scheduleId in scheduleIds)
                 {

@@ -1,0 +1,11 @@
+using System;
+
+namespace Jalrinix.Schedule.BusinessTypeEntities
+{
+    public class BusinessTypeEntityUpdateDto
+    {
+        public string Name { get; set; }
+        public string Key { get; set; }
+        public string Description { get; set; }
+    }
+}

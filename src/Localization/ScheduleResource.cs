@@ -1,0 +1,6 @@
+namespace Jalrinix.Schedule.Localization
+{
+    public class ScheduleResource
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Jalrinix.Schedule.Samples
+{
+    public class SampleDto
+    {
+        public int Value { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Jalrinix.Schedule.ScheduleBusinesses
+{
+    public class ScheduleBusinessOutputDto
+    {
+        public string BusinessType { get; set; }
+        public string BusinessTypeName { get; set; }
+        public Guid? BusinessId { get; set; }
+    }
+}

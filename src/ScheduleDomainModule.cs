@@ -1,0 +1,7 @@
+using Volo.Abp.Modularity;
+
+namespace Jalrinix.Schedule;
+
+public class ScheduleDomainModule : AbpModule
+{
+}

@@ -1,0 +1,8 @@
+using Volo.Abp.Application.Services;
+
+namespace Jalrinix.Schedule.ScheduleGenerationInstances
+{
+    public interface IScheduleGenerationInstanceAppService : IApplicationService
+    {
+    }
+}

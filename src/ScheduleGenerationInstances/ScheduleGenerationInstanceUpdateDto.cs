@@ -1,0 +1,11 @@
+using System;
+
+namespace Jalrinix.Schedule.ScheduleGenerationInstances
+{
+    public class ScheduleGenerationInstanceUpdateDto
+    {
+        public Guid ScheduleId { get; set; }
+        public Guid ScheduleCycleId { get; set; }
+        public DateTime? CreateTime { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Volo.Abp.Application.Services;
+
+namespace Jalrinix.Schedule.ScheduleLabels
+{
+    public interface IScheduleLabelAppService : IApplicationService
+    {
+        Task AddScheduleLabelListAsync(Guid scheduleId, ICollection<string> labels);
+    }
+}

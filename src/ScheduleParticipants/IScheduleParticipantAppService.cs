@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Volo.Abp.Application.Services;
+
+namespace Jalrinix.Schedule.ScheduleParticipants
+{
+    public interface IScheduleParticipantAppService : IApplicationService
+    {
+        Task AddScheduleParticipantListAsync(Guid scheduleId, ICollection<Guid> userIds);
+    }
+}

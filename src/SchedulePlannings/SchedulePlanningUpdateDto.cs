@@ -1,0 +1,13 @@
+using System;
+
+namespace Jalrinix.Schedule.SchedulePlannings
+{
+    public class SchedulePlanningUpdateDto
+    {
+        public Guid ScheduleId { get; set; }
+        public DateTime? PlanStartTime { get; set; }
+        public DateTime? PlanEndTime { get; set; }
+        public DateTime? ActualStartTime { get; set; }
+        public DateTime? ActualEndTime { get; set; }
+    }
+}

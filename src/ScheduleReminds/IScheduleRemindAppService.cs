@@ -1,0 +1,8 @@
+using Volo.Abp.Application.Services;
+
+namespace Jalrinix.Schedule.ScheduleReminds
+{
+    public interface IScheduleRemindAppService : IApplicationService
+    {
+    }
+}

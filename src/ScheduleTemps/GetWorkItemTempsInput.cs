@@ -1,0 +1,15 @@
+using System;
+using Volo.Abp.Application.Dtos;
+
+namespace Jalrinix.Schedule.ScheduleTemps
+{
+    public class GetWorkItemTempsInput : PagedAndSortedResultRequestDto
+    {
+        public string FilterText { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public Guid? ScheduleTempId { get; set; }
+        public string BusinessType { get; set; }
+        public Guid? BusinessId { get; set; }
+    }
+}

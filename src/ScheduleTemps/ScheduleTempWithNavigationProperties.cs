@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Jalrinix.Schedule.ScheduleTemps
+{
+    public class ScheduleTempWithNavigationProperties
+    {
+        public ScheduleTemp ScheduleTemp { get; set; }
+        public List<ScheduleBusinessTemp> ScheduleBusinessTemps { get; set; }
+        public List<WorkItemTemp> WorkItemTemps { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using Volo.Abp.Domain.Entities;
+
+namespace Jalrinix.Schedule.ScheduleTemps
+{
+    public class WorkItemTemp : Entity<Guid>
+    {
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public Guid ScheduleTempId { get; set; }
+        public string BusinessType { get; set; }
+        public Guid? BusinessId { get; set; }
+    }
+}

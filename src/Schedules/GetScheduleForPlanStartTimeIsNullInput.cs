@@ -1,0 +1,10 @@
+using System;
+using Volo.Abp.Application.Dtos;
+
+namespace Jalrinix.Schedule.Schedules
+{
+    public class GetScheduleForPlanStartTimeIsNullInput : PagedAndSortedResultRequestDto
+    {
+        public Guid? UserId { get; set; }
+    }
+}

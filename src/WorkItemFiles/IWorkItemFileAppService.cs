@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Volo.Abp.Application.Services;
+
+namespace Jalrinix.Schedule.WorkItemFiles
+{
+    public interface IWorkItemFileAppService : IApplicationService
+    {
+        Task AddWorkItemFileListAsync(Guid workItemId, ICollection<string> fileIds);
+    }
+}

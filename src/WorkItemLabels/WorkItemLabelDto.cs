@@ -1,0 +1,11 @@
+using System;
+using Volo.Abp.Application.Dtos;
+
+namespace Jalrinix.Schedule.WorkItemLabels
+{
+    public class WorkItemLabelDto : EntityDto<Guid>
+    {
+        public Guid WorkItemId { get; set; }
+        public string Label { get; set; }
+    }
+}

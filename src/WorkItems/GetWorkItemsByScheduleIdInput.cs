@@ -1,0 +1,9 @@
+using System;
+
+namespace Jalrinix.Schedule.WorkItems
+{
+    public class GetWorkItemsByScheduleIdInput
+    {
+        public Guid ScheduleId { get; set; }
+    }
+}
