@@ -1,10 +1,9 @@
-namespace Jalrinix.Schedule.BusinessTypeEntities
+namespace Jalrinix.Schedule.BusinessTypeEntities;
+
+public static class BusinessTypeEntityConsts
 {
-    public static class BusinessTypeEntityConsts
+    public static string GetBaseBusinessType()
     {
-        public static string GetBaseBusinessType()
-        {
-            return "suishouji";
-        }
+        return "suishouji";
     }
 }

@@ -1,12 +1,10 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.BusinessTypeEntities
+namespace Jalrinix.Schedule.BusinessTypeEntities;
+
+public class BusinessTypeEntityDto : EntityDto<Guid>
 {
-    public class BusinessTypeEntityDto : EntityDto<Guid>
-    {
-        public string Name { get; set; }
-        public string Key { get; set; }
-        public string Description { get; set; }
-    }
+    public string Name { get; set; }
+    public string Key { get; set; }
+    public string Description { get; set; }
 }

@@ -1,11 +1,8 @@
-using System;
+namespace Jalrinix.Schedule.BusinessTypeEntities;
 
-namespace Jalrinix.Schedule.BusinessTypeEntities
+public class BusinessTypeEntityUpdateDto
 {
-    public class BusinessTypeEntityUpdateDto
-    {
-        public string Name { get; set; }
-        public string Key { get; set; }
-        public string Description { get; set; }
-    }
+    public string Name { get; set; }
+    public string Key { get; set; }
+    public string Description { get; set; }
 }

@@ -1,13 +1,11 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.BusinessTypeEntities
+namespace Jalrinix.Schedule.BusinessTypeEntities;
+
+public class GetBusinessTypeEntitiesInput : PagedAndSortedResultRequestDto
 {
-    public class GetBusinessTypeEntitiesInput : PagedAndSortedResultRequestDto
-    {
-        public string FilterText { get; set; }
-        public string Name { get; set; }
-        public string Key { get; set; }
-        public string Description { get; set; }
-    }
+    public string FilterText { get; set; }
+    public string Name { get; set; }
+    public string Key { get; set; }
+    public string Description { get; set; }
 }

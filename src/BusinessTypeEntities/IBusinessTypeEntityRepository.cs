@@ -1,25 +1,21 @@
-using System;
-using System.Collections.Generic;
-using System.Threading.Tasks;
 using Volo.Abp.Domain.Repositories;
 
-namespace Jalrinix.Schedule.BusinessTypeEntities
-{
-    public interface IBusinessTypeEntityRepository : IRepository<BusinessTypeEntity, Guid>
-    {
-        Task<List<BusinessTypeEntity>> GetListAsync(
-            string filterText = null,
-            string name = null,
-            string key = null,
-            string description = null,
-            string sorting = null,
-            int maxResultCount = int.MaxValue,
-            int skipCount = 0);
+namespace Jalrinix.Schedule.BusinessTypeEntities;
 
-        Task<long> GetCountAsync(
-            string filterText = null,
-            string name = null,
-            string key = null,
-            string description = null);
-    }
+public interface IBusinessTypeEntityRepository : IRepository<BusinessTypeEntity, Guid>
+{
+    Task<List<BusinessTypeEntity>> GetListAsync(
+        string filterText = null,
+        string name = null,
+        string key = null,
+        string description = null,
+        string sorting = null,
+        int maxResultCount = int.MaxValue,
+        int skipCount = 0);
+
+    Task<long> GetCountAsync(
+        string filterText = null,
+        string name = null,
+        string key = null,
+        string description = null);
 }

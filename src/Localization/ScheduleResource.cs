@@ -1,6 +1,5 @@
-namespace Jalrinix.Schedule.Localization
+namespace Jalrinix.Schedule.Localization;
+
+public class ScheduleResource
 {
-    public class ScheduleResource
-    {
-    }
 }

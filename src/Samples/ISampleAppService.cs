@@ -1,8 +1,7 @@
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.Samples
+namespace Jalrinix.Schedule.Samples;
+
+public interface ISampleAppService : IApplicationService
 {
-    public interface ISampleAppService : IApplicationService
-    {
-    }
 }

@@ -1,7 +1,6 @@
-namespace Jalrinix.Schedule.Samples
+namespace Jalrinix.Schedule.Samples;
+
+public class SampleDto
 {
-    public class SampleDto
-    {
-        public int Value { get; set; }
-    }
+    public int Value { get; set; }
 }

@@ -1,10 +1,7 @@
-using System;
+namespace Jalrinix.Schedule.ScheduleBusinesses;
 
-namespace Jalrinix.Schedule.ScheduleBusinesses
+public class BusinessCreateDto
 {
-    public class BusinessCreateDto
-    {
-        public string BusinessType { get; set; }
-        public Guid? BusinessId { get; set; }
-    }
+    public string BusinessType { get; set; }
+    public Guid? BusinessId { get; set; }
 }

@@ -1,12 +1,10 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.ScheduleBusinesses
+namespace Jalrinix.Schedule.ScheduleBusinesses;
+
+public class GetScheduleBusinessesInput : PagedAndSortedResultRequestDto
 {
-    public class GetScheduleBusinessesInput : PagedAndSortedResultRequestDto
-    {
-        public string FilterText { get; set; }
-        public Guid? ScheduleId { get; set; }
-        public string BusinessType { get; set; }
-    }
+    public string FilterText { get; set; }
+    public Guid? ScheduleId { get; set; }
+    public string BusinessType { get; set; }
 }

@@ -1,11 +1,8 @@
-using System;
+namespace Jalrinix.Schedule.ScheduleBusinesses;
 
-namespace Jalrinix.Schedule.ScheduleBusinesses
+public class ScheduleBusinessCreateDto
 {
-    public class ScheduleBusinessCreateDto
-    {
-        public Guid ScheduleId { get; set; }
-        public string BusinessType { get; set; }
-        public Guid? BusinessId { get; set; }
-    }
+    public Guid ScheduleId { get; set; }
+    public string BusinessType { get; set; }
+    public Guid? BusinessId { get; set; }
 }

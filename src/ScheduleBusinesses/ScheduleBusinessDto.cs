@@ -1,13 +1,11 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.ScheduleBusinesses
+namespace Jalrinix.Schedule.ScheduleBusinesses;
+
+public class ScheduleBusinessDto : EntityDto<Guid>
 {
-    public class ScheduleBusinessDto : EntityDto<Guid>
-    {
-        public Guid ScheduleId { get; set; }
-        public string BusinessType { get; set; }
-        public Guid? BusinessId { get; set; }
-        public string BusinessTypeName { get; set; }
-    }
+    public Guid ScheduleId { get; set; }
+    public string BusinessType { get; set; }
+    public Guid? BusinessId { get; set; }
+    public string BusinessTypeName { get; set; }
 }

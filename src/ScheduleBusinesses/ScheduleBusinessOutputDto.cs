@@ -1,11 +1,8 @@
-using System;
+namespace Jalrinix.Schedule.ScheduleBusinesses;
 
-namespace Jalrinix.Schedule.ScheduleBusinesses
+public class ScheduleBusinessOutputDto
 {
-    public class ScheduleBusinessOutputDto
-    {
-        public string BusinessType { get; set; }
-        public string BusinessTypeName { get; set; }
-        public Guid? BusinessId { get; set; }
-    }
+    public string BusinessType { get; set; }
+    public string BusinessTypeName { get; set; }
+    public Guid? BusinessId { get; set; }
 }

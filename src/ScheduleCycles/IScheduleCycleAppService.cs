@@ -1,8 +1,7 @@
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.ScheduleCycles
+namespace Jalrinix.Schedule.ScheduleCycles;
+
+public interface IScheduleCycleAppService : IApplicationService
 {
-    public interface IScheduleCycleAppService : IApplicationService
-    {
-    }
 }

@@ -1,12 +1,9 @@
-using System;
+namespace Jalrinix.Schedule.ScheduleCycles;
 
-namespace Jalrinix.Schedule.ScheduleCycles
+public class ScheduleCycleUpdateDto
 {
-    public class ScheduleCycleUpdateDto
-    {
-        public string Cron { get; set; }
-        public DateTime? CreateTime { get; set; }
-        public Guid? UserId { get; set; }
-        public Guid ScheduleId { get; set; }
-    }
+    public string Cron { get; set; }
+    public DateTime? CreateTime { get; set; }
+    public Guid? UserId { get; set; }
+    public Guid ScheduleId { get; set; }
 }

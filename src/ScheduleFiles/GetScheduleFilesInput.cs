@@ -1,12 +1,10 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.ScheduleFiles
+namespace Jalrinix.Schedule.ScheduleFiles;
+
+public class GetScheduleFilesInput : PagedAndSortedResultRequestDto
 {
-    public class GetScheduleFilesInput : PagedAndSortedResultRequestDto
-    {
-        public string FilterText { get; set; }
-        public Guid? ScheduleId { get; set; }
-        public Guid? FileToken { get; set; }
-    }
+    public string FilterText { get; set; }
+    public Guid? ScheduleId { get; set; }
+    public Guid? FileToken { get; set; }
 }

@@ -1,12 +1,8 @@
-using System;
-using System.Collections.Generic;
-using System.Threading.Tasks;
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.ScheduleFiles
+namespace Jalrinix.Schedule.ScheduleFiles;
+
+public interface IScheduleFileAppService : IApplicationService
 {
-    public interface IScheduleFileAppService : IApplicationService
-    {
-        Task AddScheduleFileListAsync(Guid scheduleId, ICollection<string> fileIds);
-    }
+    Task AddScheduleFileListAsync(Guid scheduleId, ICollection<string> fileIds);
 }

@@ -1,23 +1,19 @@
-using System;
-using System.Collections.Generic;
-using System.Threading.Tasks;
 using Volo.Abp.Domain.Repositories;
 
-namespace Jalrinix.Schedule.ScheduleFiles
-{
-    public interface IScheduleFileRepository : IRepository<ScheduleFile, Guid>
-    {
-        Task<List<ScheduleFile>> GetListAsync(
-            string filterText = null,
-            Guid? scheduleId = null,
-            Guid? fileToken = null,
-            string sorting = null,
-            int maxResultCount = int.MaxValue,
-            int skipCount = 0);
+namespace Jalrinix.Schedule.ScheduleFiles;
 
-        Task<long> GetCountAsync(
-            string filterText = null,
-            Guid? scheduleId = null,
-            Guid? fileToken = null);
-    }
+public interface IScheduleFileRepository : IRepository<ScheduleFile, Guid>
+{
+    Task<List<ScheduleFile>> GetListAsync(
+        string filterText = null,
+        Guid? scheduleId = null,
+        Guid? fileToken = null,
+        string sorting = null,
+        int maxResultCount = int.MaxValue,
+        int skipCount = 0);
+
+    Task<long> GetCountAsync(
+        string filterText = null,
+        Guid? scheduleId = null,
+        Guid? fileToken = null);
 }

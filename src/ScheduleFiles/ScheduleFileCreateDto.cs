@@ -1,10 +1,7 @@
-using System;
+namespace Jalrinix.Schedule.ScheduleFiles;
 
-namespace Jalrinix.Schedule.ScheduleFiles
+public class ScheduleFileCreateDto
 {
-    public class ScheduleFileCreateDto
-    {
-        public Guid ScheduleId { get; set; }
-        public Guid FileToken { get; set; }
-    }
+    public Guid ScheduleId { get; set; }
+    public Guid FileToken { get; set; }
 }

@@ -1,11 +1,9 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.ScheduleFiles
+namespace Jalrinix.Schedule.ScheduleFiles;
+
+public class ScheduleFileDto : EntityDto<Guid>
 {
-    public class ScheduleFileDto : EntityDto<Guid>
-    {
-        public Guid ScheduleId { get; set; }
-        public Guid FileToken { get; set; }
-    }
+    public Guid ScheduleId { get; set; }
+    public Guid FileToken { get; set; }
 }

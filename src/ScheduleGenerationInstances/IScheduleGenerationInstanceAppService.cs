@@ -1,8 +1,7 @@
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.ScheduleGenerationInstances
+namespace Jalrinix.Schedule.ScheduleGenerationInstances;
+
+public interface IScheduleGenerationInstanceAppService : IApplicationService
 {
-    public interface IScheduleGenerationInstanceAppService : IApplicationService
-    {
-    }
 }

@@ -1,11 +1,8 @@
-using System;
+namespace Jalrinix.Schedule.ScheduleGenerationInstances;
 
-namespace Jalrinix.Schedule.ScheduleGenerationInstances
+public class ScheduleGenerationInstanceUpdateDto
 {
-    public class ScheduleGenerationInstanceUpdateDto
-    {
-        public Guid ScheduleId { get; set; }
-        public Guid ScheduleCycleId { get; set; }
-        public DateTime? CreateTime { get; set; }
-    }
+    public Guid ScheduleId { get; set; }
+    public Guid ScheduleCycleId { get; set; }
+    public DateTime? CreateTime { get; set; }
 }

@@ -1,12 +1,8 @@
-using System;
-using System.Collections.Generic;
-using System.Threading.Tasks;
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.ScheduleLabels
+namespace Jalrinix.Schedule.ScheduleLabels;
+
+public interface IScheduleLabelAppService : IApplicationService
 {
-    public interface IScheduleLabelAppService : IApplicationService
-    {
-        Task AddScheduleLabelListAsync(Guid scheduleId, ICollection<string> labels);
-    }
+    Task AddScheduleLabelListAsync(Guid scheduleId, ICollection<string> labels);
 }

@@ -1,10 +1,7 @@
-using System;
+namespace Jalrinix.Schedule.ScheduleLabels;
 
-namespace Jalrinix.Schedule.ScheduleLabels
+public class ScheduleLabelCreateDto
 {
-    public class ScheduleLabelCreateDto
-    {
-        public Guid ScheduleId { get; set; }
-        public string Label { get; set; }
-    }
+    public Guid ScheduleId { get; set; }
+    public string Label { get; set; }
 }

@@ -1,11 +1,9 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.ScheduleLabels
+namespace Jalrinix.Schedule.ScheduleLabels;
+
+public class ScheduleLabelDto : EntityDto<Guid>
 {
-    public class ScheduleLabelDto : EntityDto<Guid>
-    {
-        public Guid ScheduleId { get; set; }
-        public string Label { get; set; }
-    }
+    public Guid ScheduleId { get; set; }
+    public string Label { get; set; }
 }

@@ -1,12 +1,10 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.ScheduleParticipants
+namespace Jalrinix.Schedule.ScheduleParticipants;
+
+public class GetScheduleParticipantsInput : PagedAndSortedResultRequestDto
 {
-    public class GetScheduleParticipantsInput : PagedAndSortedResultRequestDto
-    {
-        public string FilterText { get; set; }
-        public Guid? UserId { get; set; }
-        public Guid? ScheduleId { get; set; }
-    }
+    public string FilterText { get; set; }
+    public Guid? UserId { get; set; }
+    public Guid? ScheduleId { get; set; }
 }

@@ -1,12 +1,8 @@
-using System;
-using System.Collections.Generic;
-using System.Threading.Tasks;
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.ScheduleParticipants
+namespace Jalrinix.Schedule.ScheduleParticipants;
+
+public interface IScheduleParticipantAppService : IApplicationService
 {
-    public interface IScheduleParticipantAppService : IApplicationService
-    {
-        Task AddScheduleParticipantListAsync(Guid scheduleId, ICollection<Guid> userIds);
-    }
+    Task AddScheduleParticipantListAsync(Guid scheduleId, ICollection<Guid> userIds);
 }

@@ -1,11 +1,9 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.ScheduleParticipants
+namespace Jalrinix.Schedule.ScheduleParticipants;
+
+public class ScheduleParticipantDto : EntityDto<Guid>
 {
-    public class ScheduleParticipantDto : EntityDto<Guid>
-    {
-        public Guid UserId { get; set; }
-        public Guid ScheduleId { get; set; }
-    }
+    public Guid UserId { get; set; }
+    public Guid ScheduleId { get; set; }
 }

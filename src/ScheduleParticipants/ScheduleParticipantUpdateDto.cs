@@ -1,10 +1,7 @@
-using System;
+namespace Jalrinix.Schedule.ScheduleParticipants;
 
-namespace Jalrinix.Schedule.ScheduleParticipants
+public class ScheduleParticipantUpdateDto
 {
-    public class ScheduleParticipantUpdateDto
-    {
-        public Guid UserId { get; set; }
-        public Guid ScheduleId { get; set; }
-    }
+    public Guid UserId { get; set; }
+    public Guid ScheduleId { get; set; }
 }

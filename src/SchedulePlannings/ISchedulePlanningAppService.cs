@@ -1,8 +1,7 @@
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.SchedulePlannings
+namespace Jalrinix.Schedule.SchedulePlannings;
+
+public interface ISchedulePlanningAppService : IApplicationService
 {
-    public interface ISchedulePlanningAppService : IApplicationService
-    {
-    }
 }

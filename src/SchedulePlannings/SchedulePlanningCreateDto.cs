@@ -1,13 +1,10 @@
-using System;
+namespace Jalrinix.Schedule.SchedulePlannings;
 
-namespace Jalrinix.Schedule.SchedulePlannings
+public class SchedulePlanningCreateDto
 {
-    public class SchedulePlanningCreateDto
-    {
-        public Guid ScheduleId { get; set; }
-        public DateTime? PlanStartTime { get; set; }
-        public DateTime? PlanEndTime { get; set; }
-        public DateTime? ActualStartTime { get; set; }
-        public DateTime? ActualEndTime { get; set; }
-    }
+    public Guid ScheduleId { get; set; }
+    public DateTime? PlanStartTime { get; set; }
+    public DateTime? PlanEndTime { get; set; }
+    public DateTime? ActualStartTime { get; set; }
+    public DateTime? ActualEndTime { get; set; }
 }

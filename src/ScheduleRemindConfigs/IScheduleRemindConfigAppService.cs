@@ -1,8 +1,7 @@
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.ScheduleRemindConfigs
+namespace Jalrinix.Schedule.ScheduleRemindConfigs;
+
+public interface IScheduleRemindConfigAppService : IApplicationService
 {
-    public interface IScheduleRemindConfigAppService : IApplicationService
-    {
-    }
 }

@@ -1,13 +1,11 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.ScheduleRemindConfigs
+namespace Jalrinix.Schedule.ScheduleRemindConfigs;
+
+public class ScheduleRemindConfigDto : EntityDto<Guid>
 {
-    public class ScheduleRemindConfigDto : EntityDto<Guid>
-    {
-        public Guid ScheduleId { get; set; }
-        public string RemindRule { get; set; }
-        public DateTime? CreateTime { get; set; }
-        public Guid? UserId { get; set; }
-    }
+    public Guid ScheduleId { get; set; }
+    public string RemindRule { get; set; }
+    public DateTime? CreateTime { get; set; }
+    public Guid? UserId { get; set; }
 }

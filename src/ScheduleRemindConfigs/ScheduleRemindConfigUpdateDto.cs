@@ -1,12 +1,9 @@
-using System;
+namespace Jalrinix.Schedule.ScheduleRemindConfigs;
 
-namespace Jalrinix.Schedule.ScheduleRemindConfigs
+public class ScheduleRemindConfigUpdateDto
 {
-    public class ScheduleRemindConfigUpdateDto
-    {
-        public Guid ScheduleId { get; set; }
-        public string RemindRule { get; set; }
-        public DateTime? CreateTime { get; set; }
-        public Guid? UserId { get; set; }
-    }
+    public Guid ScheduleId { get; set; }
+    public string RemindRule { get; set; }
+    public DateTime? CreateTime { get; set; }
+    public Guid? UserId { get; set; }
 }

@@ -1,8 +1,7 @@
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.ScheduleReminds
+namespace Jalrinix.Schedule.ScheduleReminds;
+
+public interface IScheduleRemindAppService : IApplicationService
 {
-    public interface IScheduleRemindAppService : IApplicationService
-    {
-    }
 }

@@ -1,15 +1,13 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.ScheduleReminds
+namespace Jalrinix.Schedule.ScheduleReminds;
+
+public class ScheduleRemindDto : EntityDto<Guid>
 {
-    public class ScheduleRemindDto : EntityDto<Guid>
-    {
-        public Guid RemindConfigId { get; set; }
-        public DateTime RemindTime { get; set; }
-        public int Type { get; set; }
-        public Guid UserId { get; set; }
-        public int Status { get; set; }
-        public int Result { get; set; }
-    }
+    public Guid RemindConfigId { get; set; }
+    public DateTime RemindTime { get; set; }
+    public int Type { get; set; }
+    public Guid UserId { get; set; }
+    public int Status { get; set; }
+    public int Result { get; set; }
 }

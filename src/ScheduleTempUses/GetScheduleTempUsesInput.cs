@@ -1,13 +1,11 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.ScheduleTempUses
+namespace Jalrinix.Schedule.ScheduleTempUses;
+
+public class GetScheduleTempUsesInput : PagedAndSortedResultRequestDto
 {
-    public class GetScheduleTempUsesInput : PagedAndSortedResultRequestDto
-    {
-        public string FilterText { get; set; }
-        public Guid? ScheduleTempId { get; set; }
-        public Guid? ScheduleId { get; set; }
-        public Guid? UserId { get; set; }
-    }
+    public string FilterText { get; set; }
+    public Guid? ScheduleTempId { get; set; }
+    public Guid? ScheduleId { get; set; }
+    public Guid? UserId { get; set; }
 }

@@ -1,20 +1,17 @@
-using System;
-using System.Threading.Tasks;
 using Volo.Abp.Application.Dtos;
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.ScheduleTempUses
+namespace Jalrinix.Schedule.ScheduleTempUses;
+
+public interface IScheduleTempUseAppService : IApplicationService
 {
-    public interface IScheduleTempUseAppService : IApplicationService
-    {
-        Task<PagedResultDto<ScheduleTempUseDto>> GetListAsync(GetScheduleTempUsesInput input);
+    Task<PagedResultDto<ScheduleTempUseDto>> GetListAsync(GetScheduleTempUsesInput input);
 
-        Task<ScheduleTempUseDto> GetAsync(Guid id);
+    Task<ScheduleTempUseDto> GetAsync(Guid id);
 
-        Task DeleteAsync(Guid id);
+    Task DeleteAsync(Guid id);
 
-        Task<ScheduleTempUseDto> CreateAsync(ScheduleTempUseCreateDto input);
+    Task<ScheduleTempUseDto> CreateAsync(ScheduleTempUseCreateDto input);
 
-        Task<ScheduleTempUseDto> UpdateAsync(Guid id, ScheduleTempUseUpdateDto input);
-    }
+    Task<ScheduleTempUseDto> UpdateAsync(Guid id, ScheduleTempUseUpdateDto input);
 }

@@ -1,25 +1,21 @@
-using System;
-using System.Collections.Generic;
-using System.Threading.Tasks;
 using Volo.Abp.Domain.Repositories;
 
-namespace Jalrinix.Schedule.ScheduleTempUses
-{
-    public interface IScheduleTempUseRepository : IRepository<ScheduleTempUse, Guid>
-    {
-        Task<List<ScheduleTempUse>> GetListAsync(
-            string filterText = null,
-            Guid? scheduleTempId = null,
-            Guid? scheduleId = null,
-            Guid? userId = null,
-            string sorting = null,
-            int maxResultCount = int.MaxValue,
-            int skipCount = 0);
+namespace Jalrinix.Schedule.ScheduleTempUses;
 
-        Task<long> GetCountAsync(
-            string filterText = null,
-            Guid? scheduleTempId = null,
-            Guid? scheduleId = null,
-            Guid? userId = null);
-    }
+public interface IScheduleTempUseRepository : IRepository<ScheduleTempUse, Guid>
+{
+    Task<List<ScheduleTempUse>> GetListAsync(
+        string filterText = null,
+        Guid? scheduleTempId = null,
+        Guid? scheduleId = null,
+        Guid? userId = null,
+        string sorting = null,
+        int maxResultCount = int.MaxValue,
+        int skipCount = 0);
+
+    Task<long> GetCountAsync(
+        string filterText = null,
+        Guid? scheduleTempId = null,
+        Guid? scheduleId = null,
+        Guid? userId = null);
 }

@@ -1,12 +1,10 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.ScheduleTempUses
+namespace Jalrinix.Schedule.ScheduleTempUses;
+
+public class ScheduleTempUseDto : EntityDto<Guid>
 {
-    public class ScheduleTempUseDto : EntityDto<Guid>
-    {
-        public Guid ScheduleTempId { get; set; }
-        public Guid ScheduleId { get; set; }
-        public Guid? UserId { get; set; }
-    }
+    public Guid ScheduleTempId { get; set; }
+    public Guid ScheduleId { get; set; }
+    public Guid? UserId { get; set; }
 }

@@ -1,11 +1,8 @@
-using System;
+namespace Jalrinix.Schedule.ScheduleTempUses;
 
-namespace Jalrinix.Schedule.ScheduleTempUses
+public class ScheduleTempUseUpdateDto
 {
-    public class ScheduleTempUseUpdateDto
-    {
-        public Guid ScheduleTempId { get; set; }
-        public Guid ScheduleId { get; set; }
-        public Guid? UserId { get; set; }
-    }
+    public Guid ScheduleTempId { get; set; }
+    public Guid ScheduleId { get; set; }
+    public Guid? UserId { get; set; }
 }

@@ -1,13 +1,11 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.ScheduleTemps
+namespace Jalrinix.Schedule.ScheduleTemps;
+
+public class GetScheduleBusinessTempsInput : PagedAndSortedResultRequestDto
 {
-    public class GetScheduleBusinessTempsInput : PagedAndSortedResultRequestDto
-    {
-        public string FilterText { get; set; }
-        public Guid? ScheduleTempId { get; set; }
-        public string BusinessType { get; set; }
-        public Guid? BusinessId { get; set; }
-    }
+    public string FilterText { get; set; }
+    public Guid? ScheduleTempId { get; set; }
+    public string BusinessType { get; set; }
+    public Guid? BusinessId { get; set; }
 }

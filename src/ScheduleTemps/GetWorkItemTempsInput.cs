@@ -1,15 +1,13 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.ScheduleTemps
+namespace Jalrinix.Schedule.ScheduleTemps;
+
+public class GetWorkItemTempsInput : PagedAndSortedResultRequestDto
 {
-    public class GetWorkItemTempsInput : PagedAndSortedResultRequestDto
-    {
-        public string FilterText { get; set; }
-        public string Name { get; set; }
-        public string Description { get; set; }
-        public Guid? ScheduleTempId { get; set; }
-        public string BusinessType { get; set; }
-        public Guid? BusinessId { get; set; }
-    }
+    public string FilterText { get; set; }
+    public string Name { get; set; }
+    public string Description { get; set; }
+    public Guid? ScheduleTempId { get; set; }
+    public string BusinessType { get; set; }
+    public Guid? BusinessId { get; set; }
 }

@@ -1,20 +1,17 @@
-using System;
-using System.Threading.Tasks;
 using Volo.Abp.Application.Dtos;
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.ScheduleTemps
+namespace Jalrinix.Schedule.ScheduleTemps;
+
+public interface IScheduleBusinessTempAppService : IApplicationService
 {
-    public interface IScheduleBusinessTempAppService : IApplicationService
-    {
-        Task<PagedResultDto<ScheduleBusinessTempDto>> GetListAsync(GetScheduleBusinessTempsInput input);
+    Task<PagedResultDto<ScheduleBusinessTempDto>> GetListAsync(GetScheduleBusinessTempsInput input);
 
-        Task<ScheduleBusinessTempDto> GetAsync(Guid id);
+    Task<ScheduleBusinessTempDto> GetAsync(Guid id);
 
-        Task DeleteAsync(Guid id);
+    Task DeleteAsync(Guid id);
 
-        Task<ScheduleBusinessTempDto> CreateAsync(ScheduleBusinessTempCreateDto input);
+    Task<ScheduleBusinessTempDto> CreateAsync(ScheduleBusinessTempCreateDto input);
 
-        Task<ScheduleBusinessTempDto> UpdateAsync(Guid id, ScheduleBusinessTempUpdateDto input);
-    }
+    Task<ScheduleBusinessTempDto> UpdateAsync(Guid id, ScheduleBusinessTempUpdateDto input);
 }

@@ -1,8 +1,7 @@
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.ScheduleTemps
+namespace Jalrinix.Schedule.ScheduleTemps;
+
+public interface IScheduleTempAppService : IApplicationService
 {
-    public interface IScheduleTempAppService : IApplicationService
-    {
-    }
 }

@@ -1,31 +1,27 @@
-using System;
-using System.Collections.Generic;
-using System.Threading.Tasks;
 using Volo.Abp.Domain.Repositories;
 
-namespace Jalrinix.Schedule.ScheduleTemps
+namespace Jalrinix.Schedule.ScheduleTemps;
+
+public interface IScheduleTempRepository : IRepository<ScheduleTemp, Guid>
 {
-    public interface IScheduleTempRepository : IRepository<ScheduleTemp, Guid>
-    {
-        Task<List<ScheduleTempWithNavigationProperties>> GetListWithNavigationPropertiesAsync(
-            string filterText = null,
-            string name = null,
-            string description = null,
-            Guid? userId = null,
-            DateTime? createTimeMin = null,
-            DateTime? createTimeMax = null,
-            string sorting = null,
-            int maxResultCount = int.MaxValue,
-            int skipCount = 0);
+    Task<List<ScheduleTempWithNavigationProperties>> GetListWithNavigationPropertiesAsync(
+        string filterText = null,
+        string name = null,
+        string description = null,
+        Guid? userId = null,
+        DateTime? createTimeMin = null,
+        DateTime? createTimeMax = null,
+        string sorting = null,
+        int maxResultCount = int.MaxValue,
+        int skipCount = 0);
 
-        Task<long> GetCountAsync(
-            string filterText = null,
-            string name = null,
-            string description = null,
-            Guid? userId = null,
-            DateTime? createTimeMin = null,
-            DateTime? createTimeMax = null);
+    Task<long> GetCountAsync(
+        string filterText = null,
+        string name = null,
+        string description = null,
+        Guid? userId = null,
+        DateTime? createTimeMin = null,
+        DateTime? createTimeMax = null);
 
-        Task<ScheduleTempWithNavigationProperties> GetWithNavigationPropertiesAsync(Guid id);
-    }
+    Task<ScheduleTempWithNavigationProperties> GetWithNavigationPropertiesAsync(Guid id);
 }

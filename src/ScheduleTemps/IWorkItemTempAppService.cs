@@ -1,20 +1,17 @@
-using System;
-using System.Threading.Tasks;
 using Volo.Abp.Application.Dtos;
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.ScheduleTemps
+namespace Jalrinix.Schedule.ScheduleTemps;
+
+public interface IWorkItemTempAppService : IApplicationService
 {
-    public interface IWorkItemTempAppService : IApplicationService
-    {
-        Task<PagedResultDto<WorkItemTempDto>> GetListAsync(GetWorkItemTempsInput input);
+    Task<PagedResultDto<WorkItemTempDto>> GetListAsync(GetWorkItemTempsInput input);
 
-        Task<WorkItemTempDto> GetAsync(Guid id);
+    Task<WorkItemTempDto> GetAsync(Guid id);
 
-        Task DeleteAsync(Guid id);
+    Task DeleteAsync(Guid id);
 
-        Task<WorkItemTempDto> CreateAsync(WorkItemTempCreateDto input);
+    Task<WorkItemTempDto> CreateAsync(WorkItemTempCreateDto input);
 
-        Task<WorkItemTempDto> UpdateAsync(Guid id, WorkItemTempUpdateDto input);
-    }
+    Task<WorkItemTempDto> UpdateAsync(Guid id, WorkItemTempUpdateDto input);
 }

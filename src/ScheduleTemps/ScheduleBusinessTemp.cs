@@ -1,12 +1,10 @@
-using System;
 using Volo.Abp.Domain.Entities;
 
-namespace Jalrinix.Schedule.ScheduleTemps
+namespace Jalrinix.Schedule.ScheduleTemps;
+
+public class ScheduleBusinessTemp : Entity<Guid>
 {
-    public class ScheduleBusinessTemp : Entity<Guid>
-    {
-        public Guid ScheduleTempId { get; set; }
-        public string BusinessType { get; set; }
-        public Guid? BusinessId { get; set; }
-    }
+    public Guid ScheduleTempId { get; set; }
+    public string BusinessType { get; set; }
+    public Guid? BusinessId { get; set; }
 }

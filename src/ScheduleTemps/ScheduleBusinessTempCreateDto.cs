@@ -1,11 +1,8 @@
-using System;
+namespace Jalrinix.Schedule.ScheduleTemps;
 
-namespace Jalrinix.Schedule.ScheduleTemps
+public class ScheduleBusinessTempCreateDto
 {
-    public class ScheduleBusinessTempCreateDto
-    {
-        public Guid ScheduleTempId { get; set; }
-        public string BusinessType { get; set; }
-        public Guid? BusinessId { get; set; }
-    }
+    public Guid ScheduleTempId { get; set; }
+    public string BusinessType { get; set; }
+    public Guid? BusinessId { get; set; }
 }

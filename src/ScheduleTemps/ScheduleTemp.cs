@@ -1,15 +1,13 @@
-using System;
 using Volo.Abp.Domain.Entities.Auditing;
 using Volo.Abp.MultiTenancy;
 
-namespace Jalrinix.Schedule.ScheduleTemps
+namespace Jalrinix.Schedule.ScheduleTemps;
+
+public class ScheduleTemp : FullAuditedAggregateRoot<Guid>, IMultiTenant
 {
-    public class ScheduleTemp : FullAuditedAggregateRoot<Guid>, IMultiTenant
-    {
-        public Guid? TenantId { get; set; }
-        public string Name { get; set; }
-        public string Description { get; set; }
-        public Guid? UserId { get; set; }
-        public DateTime? CreateTime { get; set; }
-    }
+    public Guid? TenantId { get; set; }
+    public string Name { get; set; }
+    public string Description { get; set; }
+    public Guid? UserId { get; set; }
+    public DateTime? CreateTime { get; set; }
 }

@@ -1,12 +1,9 @@
-using System;
+namespace Jalrinix.Schedule.ScheduleTemps;
 
-namespace Jalrinix.Schedule.ScheduleTemps
+public class ScheduleTempCreateDto
 {
-    public class ScheduleTempCreateDto
-    {
-        public string Name { get; set; }
-        public string Description { get; set; }
-        public Guid? UserId { get; set; }
-        public DateTime? CreateTime { get; set; }
-    }
+    public string Name { get; set; }
+    public string Description { get; set; }
+    public Guid? UserId { get; set; }
+    public DateTime? CreateTime { get; set; }
 }

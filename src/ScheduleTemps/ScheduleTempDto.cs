@@ -1,13 +1,11 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.ScheduleTemps
+namespace Jalrinix.Schedule.ScheduleTemps;
+
+public class ScheduleTempDto : EntityDto<Guid>
 {
-    public class ScheduleTempDto : EntityDto<Guid>
-    {
-        public string Name { get; set; }
-        public string Description { get; set; }
-        public Guid? UserId { get; set; }
-        public DateTime? CreateTime { get; set; }
-    }
+    public string Name { get; set; }
+    public string Description { get; set; }
+    public Guid? UserId { get; set; }
+    public DateTime? CreateTime { get; set; }
 }

@@ -1,11 +1,8 @@
-using System.Collections.Generic;
+namespace Jalrinix.Schedule.ScheduleTemps;
 
-namespace Jalrinix.Schedule.ScheduleTemps
+public class ScheduleTempWithNavigationProperties
 {
-    public class ScheduleTempWithNavigationProperties
-    {
-        public ScheduleTemp ScheduleTemp { get; set; }
-        public List<ScheduleBusinessTemp> ScheduleBusinessTemps { get; set; }
-        public List<WorkItemTemp> WorkItemTemps { get; set; }
-    }
+    public ScheduleTemp ScheduleTemp { get; set; }
+    public List<ScheduleBusinessTemp> ScheduleBusinessTemps { get; set; }
+    public List<WorkItemTemp> WorkItemTemps { get; set; }
 }

@@ -1,11 +1,8 @@
-using System.Collections.Generic;
+namespace Jalrinix.Schedule.ScheduleTemps;
 
-namespace Jalrinix.Schedule.ScheduleTemps
+public class ScheduleTempWithNavigationPropertiesDto
 {
-    public class ScheduleTempWithNavigationPropertiesDto
-    {
-        public ScheduleTempDto ScheduleTemp { get; set; }
-        public List<ScheduleBusinessTempDto> ScheduleBusinessTemps { get; set; }
-        public List<WorkItemTempDto> WorkItemTemps { get; set; }
-    }
+    public ScheduleTempDto ScheduleTemp { get; set; }
+    public List<ScheduleBusinessTempDto> ScheduleBusinessTemps { get; set; }
+    public List<WorkItemTempDto> WorkItemTemps { get; set; }
 }

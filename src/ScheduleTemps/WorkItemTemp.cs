@@ -1,14 +1,12 @@
-using System;
 using Volo.Abp.Domain.Entities;
 
-namespace Jalrinix.Schedule.ScheduleTemps
+namespace Jalrinix.Schedule.ScheduleTemps;
+
+public class WorkItemTemp : Entity<Guid>
 {
-    public class WorkItemTemp : Entity<Guid>
-    {
-        public string Name { get; set; }
-        public string Description { get; set; }
-        public Guid ScheduleTempId { get; set; }
-        public string BusinessType { get; set; }
-        public Guid? BusinessId { get; set; }
-    }
+    public string Name { get; set; }
+    public string Description { get; set; }
+    public Guid ScheduleTempId { get; set; }
+    public string BusinessType { get; set; }
+    public Guid? BusinessId { get; set; }
 }

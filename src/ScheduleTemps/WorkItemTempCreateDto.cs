@@ -1,13 +1,10 @@
-using System;
+namespace Jalrinix.Schedule.ScheduleTemps;
 
-namespace Jalrinix.Schedule.ScheduleTemps
+public class WorkItemTempCreateDto
 {
-    public class WorkItemTempCreateDto
-    {
-        public string Name { get; set; }
-        public string Description { get; set; }
-        public Guid ScheduleTempId { get; set; }
-        public string BusinessType { get; set; }
-        public Guid? BusinessId { get; set; }
-    }
+    public string Name { get; set; }
+    public string Description { get; set; }
+    public Guid ScheduleTempId { get; set; }
+    public string BusinessType { get; set; }
+    public Guid? BusinessId { get; set; }
 }

@@ -1,12 +1,10 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.Schedules
+namespace Jalrinix.Schedule.Schedules;
+
+public class GetScheduleForDayInput : PagedAndSortedResultRequestDto
 {
-    public class GetScheduleForDayInput : PagedAndSortedResultRequestDto
-    {
-        public Guid? UserId { get; set; }
-        public DateTime? PlanStartTimeMin { get; set; }
-        public DateTime? PlanStartTimeMax { get; set; }
-    }
+    public Guid? UserId { get; set; }
+    public DateTime? PlanStartTimeMin { get; set; }
+    public DateTime? PlanStartTimeMax { get; set; }
 }

@@ -1,10 +1,8 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.Schedules
+namespace Jalrinix.Schedule.Schedules;
+
+public class GetScheduleForPlanStartTimeIsNullInput : PagedAndSortedResultRequestDto
 {
-    public class GetScheduleForPlanStartTimeIsNullInput : PagedAndSortedResultRequestDto
-    {
-        public Guid? UserId { get; set; }
-    }
+    public Guid? UserId { get; set; }
 }

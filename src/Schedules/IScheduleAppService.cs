@@ -1,8 +1,7 @@
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.Schedules
+namespace Jalrinix.Schedule.Schedules;
+
+public interface IScheduleAppService : IApplicationService
 {
-    public interface IScheduleAppService : IApplicationService
-    {
-    }
 }

@@ -1,8 +1,7 @@
-namespace Jalrinix.Schedule.Schedules
+namespace Jalrinix.Schedule.Schedules;
+
+public enum ScheduleStatus
 {
-    public enum ScheduleStatus
-    {
-        NotStarted = 0,
-        Pending = 1
-    }
+    NotStarted = 0,
+    Pending = 1
 }

@@ -1,8 +1,7 @@
-namespace Jalrinix.Schedule.Shared
+namespace Jalrinix.Schedule.Shared;
+
+public class LookupDto<TKey>
 {
-    public class LookupDto<TKey>
-    {
-        public TKey Id { get; set; }
-        public string DisplayName { get; set; }
-    }
+    public TKey Id { get; set; }
+    public string DisplayName { get; set; }
 }

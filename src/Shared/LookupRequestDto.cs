@@ -1,9 +1,8 @@
-namespace Jalrinix.Schedule.Shared
+namespace Jalrinix.Schedule.Shared;
+
+public class LookupRequestDto
 {
-    public class LookupRequestDto
-    {
-        public string Filter { get; set; }
-        public int SkipCount { get; set; }
-        public int MaxResultCount { get; set; } = 10;
-    }
+    public string Filter { get; set; }
+    public int SkipCount { get; set; }
+    public int MaxResultCount { get; set; } = 10;
 }

@@ -1,20 +1,17 @@
-using System;
-using System.Threading.Tasks;
 using Volo.Abp.Application.Dtos;
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.UserBusinessTypes
+namespace Jalrinix.Schedule.UserBusinessTypes;
+
+public interface IUserBusinessTypeAppService : IApplicationService
 {
-    public interface IUserBusinessTypeAppService : IApplicationService
-    {
-        Task<PagedResultDto<UserBusinessTypeDto>> GetListAsync(GetUserBusinessTypesInput input);
+    Task<PagedResultDto<UserBusinessTypeDto>> GetListAsync(GetUserBusinessTypesInput input);
 
-        Task<UserBusinessTypeDto> GetAsync(Guid id);
+    Task<UserBusinessTypeDto> GetAsync(Guid id);
 
-        Task DeleteAsync(Guid id);
+    Task DeleteAsync(Guid id);
 
-        Task<UserBusinessTypeDto> CreateAsync(UserBusinessTypeCreateDto input);
+    Task<UserBusinessTypeDto> CreateAsync(UserBusinessTypeCreateDto input);
 
-        Task<UserBusinessTypeDto> UpdateAsync(Guid id, UserBusinessTypeUpdateDto input);
-    }
+    Task<UserBusinessTypeDto> UpdateAsync(Guid id, UserBusinessTypeUpdateDto input);
 }

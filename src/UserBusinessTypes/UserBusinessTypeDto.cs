@@ -1,12 +1,10 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.UserBusinessTypes
+namespace Jalrinix.Schedule.UserBusinessTypes;
+
+public class UserBusinessTypeDto : EntityDto<Guid>
 {
-    public class UserBusinessTypeDto : EntityDto<Guid>
-    {
-        public string BusinessType { get; set; }
-        public Guid? UserId { get; set; }
-        public int Frequency { get; set; }
-    }
+    public string BusinessType { get; set; }
+    public Guid? UserId { get; set; }
+    public int Frequency { get; set; }
 }

@@ -1,11 +1,8 @@
-using System;
+namespace Jalrinix.Schedule.UserBusinessTypes;
 
-namespace Jalrinix.Schedule.UserBusinessTypes
+public class UserBusinessTypeUpdateDto
 {
-    public class UserBusinessTypeUpdateDto
-    {
-        public string BusinessType { get; set; }
-        public Guid? UserId { get; set; }
-        public int Frequency { get; set; }
-    }
+    public string BusinessType { get; set; }
+    public Guid? UserId { get; set; }
+    public int Frequency { get; set; }
 }

@@ -1,8 +1,7 @@
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.WorkItemBusinesses
+namespace Jalrinix.Schedule.WorkItemBusinesses;
+
+public interface IWorkItemBusinessAppService : IApplicationService
 {
-    public interface IWorkItemBusinessAppService : IApplicationService
-    {
-    }
 }

@@ -1,13 +1,11 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.WorkItemBusinesses
+namespace Jalrinix.Schedule.WorkItemBusinesses;
+
+public class WorkItemBusinessDto : EntityDto<Guid>
 {
-    public class WorkItemBusinessDto : EntityDto<Guid>
-    {
-        public Guid WorkItemId { get; set; }
-        public string BusinessType { get; set; }
-        public Guid? BusinessId { get; set; }
-        public Guid? BusinessExecId { get; set; }
-    }
+    public Guid WorkItemId { get; set; }
+    public string BusinessType { get; set; }
+    public Guid? BusinessId { get; set; }
+    public Guid? BusinessExecId { get; set; }
 }

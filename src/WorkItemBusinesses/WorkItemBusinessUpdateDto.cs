@@ -1,12 +1,9 @@
-using System;
+namespace Jalrinix.Schedule.WorkItemBusinesses;
 
-namespace Jalrinix.Schedule.WorkItemBusinesses
+public class WorkItemBusinessUpdateDto
 {
-    public class WorkItemBusinessUpdateDto
-    {
-        public Guid WorkItemId { get; set; }
-        public string BusinessType { get; set; }
-        public Guid? BusinessId { get; set; }
-        public Guid? BusinessExecId { get; set; }
-    }
+    public Guid WorkItemId { get; set; }
+    public string BusinessType { get; set; }
+    public Guid? BusinessId { get; set; }
+    public Guid? BusinessExecId { get; set; }
 }

@@ -1,12 +1,10 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.WorkItemFiles
+namespace Jalrinix.Schedule.WorkItemFiles;
+
+public class GetWorkItemFilesInput : PagedAndSortedResultRequestDto
 {
-    public class GetWorkItemFilesInput : PagedAndSortedResultRequestDto
-    {
-        public string FilterText { get; set; }
-        public Guid? WorkItemId { get; set; }
-        public Guid? FileToken { get; set; }
-    }
+    public string FilterText { get; set; }
+    public Guid? WorkItemId { get; set; }
+    public Guid? FileToken { get; set; }
 }

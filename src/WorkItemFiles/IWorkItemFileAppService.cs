@@ -1,12 +1,8 @@
-using System;
-using System.Collections.Generic;
-using System.Threading.Tasks;
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.WorkItemFiles
+namespace Jalrinix.Schedule.WorkItemFiles;
+
+public interface IWorkItemFileAppService : IApplicationService
 {
-    public interface IWorkItemFileAppService : IApplicationService
-    {
-        Task AddWorkItemFileListAsync(Guid workItemId, ICollection<string> fileIds);
-    }
+    Task AddWorkItemFileListAsync(Guid workItemId, ICollection<string> fileIds);
 }

@@ -1,23 +1,19 @@
-using System;
-using System.Collections.Generic;
-using System.Threading.Tasks;
 using Volo.Abp.Domain.Repositories;
 
-namespace Jalrinix.Schedule.WorkItemFiles
-{
-    public interface IWorkItemFileRepository : IRepository<WorkItemFile, Guid>
-    {
-        Task<List<WorkItemFile>> GetListAsync(
-            string filterText = null,
-            Guid? workItemId = null,
-            Guid? fileToken = null,
-            string sorting = null,
-            int maxResultCount = int.MaxValue,
-            int skipCount = 0);
+namespace Jalrinix.Schedule.WorkItemFiles;
 
-        Task<long> GetCountAsync(
-            string filterText = null,
-            Guid? workItemId = null,
-            Guid? fileToken = null);
-    }
+public interface IWorkItemFileRepository : IRepository<WorkItemFile, Guid>
+{
+    Task<List<WorkItemFile>> GetListAsync(
+        string filterText = null,
+        Guid? workItemId = null,
+        Guid? fileToken = null,
+        string sorting = null,
+        int maxResultCount = int.MaxValue,
+        int skipCount = 0);
+
+    Task<long> GetCountAsync(
+        string filterText = null,
+        Guid? workItemId = null,
+        Guid? fileToken = null);
 }

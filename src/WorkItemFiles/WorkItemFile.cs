@@ -1,13 +1,11 @@
-using System;
 using Volo.Abp.Domain.Entities.Auditing;
 using Volo.Abp.MultiTenancy;
 
-namespace Jalrinix.Schedule.WorkItemFiles
+namespace Jalrinix.Schedule.WorkItemFiles;
+
+public class WorkItemFile : FullAuditedEntity<Guid>, IMultiTenant
 {
-    public class WorkItemFile : FullAuditedEntity<Guid>, IMultiTenant
-    {
-        public Guid? TenantId { get; set; }
-        public Guid WorkItemId { get; set; }
-        public Guid FileToken { get; set; }
-    }
+    public Guid? TenantId { get; set; }
+    public Guid WorkItemId { get; set; }
+    public Guid FileToken { get; set; }
 }

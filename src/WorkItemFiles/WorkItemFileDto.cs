@@ -1,11 +1,9 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.WorkItemFiles
+namespace Jalrinix.Schedule.WorkItemFiles;
+
+public class WorkItemFileDto : EntityDto<Guid>
 {
-    public class WorkItemFileDto : EntityDto<Guid>
-    {
-        public Guid WorkItemId { get; set; }
-        public Guid FileToken { get; set; }
-    }
+    public Guid WorkItemId { get; set; }
+    public Guid FileToken { get; set; }
 }

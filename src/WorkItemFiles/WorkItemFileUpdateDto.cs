@@ -1,10 +1,7 @@
-using System;
+namespace Jalrinix.Schedule.WorkItemFiles;
 
-namespace Jalrinix.Schedule.WorkItemFiles
+public class WorkItemFileUpdateDto
 {
-    public class WorkItemFileUpdateDto
-    {
-        public Guid WorkItemId { get; set; }
-        public Guid FileToken { get; set; }
-    }
+    public Guid WorkItemId { get; set; }
+    public Guid FileToken { get; set; }
 }

@@ -1,12 +1,8 @@
-using System;
-using System.Collections.Generic;
-using System.Threading.Tasks;
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.WorkItemLabels
+namespace Jalrinix.Schedule.WorkItemLabels;
+
+public interface IWorkItemLabelAppService : IApplicationService
 {
-    public interface IWorkItemLabelAppService : IApplicationService
-    {
-        Task AddWorkItemLabelListAsync(Guid workItemId, ICollection<string> labels);
-    }
+    Task AddWorkItemLabelListAsync(Guid workItemId, ICollection<string> labels);
 }

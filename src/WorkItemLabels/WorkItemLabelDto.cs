@@ -1,11 +1,9 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.WorkItemLabels
+namespace Jalrinix.Schedule.WorkItemLabels;
+
+public class WorkItemLabelDto : EntityDto<Guid>
 {
-    public class WorkItemLabelDto : EntityDto<Guid>
-    {
-        public Guid WorkItemId { get; set; }
-        public string Label { get; set; }
-    }
+    public Guid WorkItemId { get; set; }
+    public string Label { get; set; }
 }

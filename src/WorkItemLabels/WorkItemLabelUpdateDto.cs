@@ -1,10 +1,7 @@
-using System;
+namespace Jalrinix.Schedule.WorkItemLabels;
 
-namespace Jalrinix.Schedule.WorkItemLabels
+public class WorkItemLabelUpdateDto
 {
-    public class WorkItemLabelUpdateDto
-    {
-        public Guid WorkItemId { get; set; }
-        public string Label { get; set; }
-    }
+    public Guid WorkItemId { get; set; }
+    public string Label { get; set; }
 }

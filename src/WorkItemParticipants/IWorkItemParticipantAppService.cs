@@ -1,12 +1,8 @@
-using System;
-using System.Collections.Generic;
-using System.Threading.Tasks;
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.WorkItemParticipants
+namespace Jalrinix.Schedule.WorkItemParticipants;
+
+public interface IWorkItemParticipantAppService : IApplicationService
 {
-    public interface IWorkItemParticipantAppService : IApplicationService
-    {
-        Task AddWorkItemParticipantListAsync(Guid workItemId, ICollection<Guid> userIds);
-    }
+    Task AddWorkItemParticipantListAsync(Guid workItemId, ICollection<Guid> userIds);
 }

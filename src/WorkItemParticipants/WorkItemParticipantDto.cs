@@ -1,11 +1,9 @@
-using System;
 using Volo.Abp.Application.Dtos;
 
-namespace Jalrinix.Schedule.WorkItemParticipants
+namespace Jalrinix.Schedule.WorkItemParticipants;
+
+public class WorkItemParticipantDto : EntityDto<Guid>
 {
-    public class WorkItemParticipantDto : EntityDto<Guid>
-    {
-        public Guid WorkItemId { get; set; }
-        public Guid UserId { get; set; }
-    }
+    public Guid WorkItemId { get; set; }
+    public Guid UserId { get; set; }
 }

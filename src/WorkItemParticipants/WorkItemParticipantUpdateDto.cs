@@ -1,10 +1,7 @@
-using System;
+namespace Jalrinix.Schedule.WorkItemParticipants;
 
-namespace Jalrinix.Schedule.WorkItemParticipants
+public class WorkItemParticipantUpdateDto
 {
-    public class WorkItemParticipantUpdateDto
-    {
-        public Guid WorkItemId { get; set; }
-        public Guid UserId { get; set; }
-    }
+    public Guid WorkItemId { get; set; }
+    public Guid UserId { get; set; }
 }

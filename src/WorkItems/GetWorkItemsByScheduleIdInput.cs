@@ -1,9 +1,6 @@
-using System;
+namespace Jalrinix.Schedule.WorkItems;
 
-namespace Jalrinix.Schedule.WorkItems
+public class GetWorkItemsByScheduleIdInput
 {
-    public class GetWorkItemsByScheduleIdInput
-    {
-        public Guid ScheduleId { get; set; }
-    }
+    public Guid ScheduleId { get; set; }
 }

@@ -1,10 +1,8 @@
-using System.Threading.Tasks;
 using Volo.Abp.Application.Services;
 
-namespace Jalrinix.Schedule.WorkItems
+namespace Jalrinix.Schedule.WorkItems;
+
+public interface IWorkItemAppService : IApplicationService
 {
-    public interface IWorkItemAppService : IApplicationService
-    {
-        Task<WorkItemDto> CreateAsync(WorkItemCreateDto input);
-    }
+    Task<WorkItemDto> CreateAsync(WorkItemCreateDto input);
 }

@@ -1,24 +1,20 @@
-using System;
-using System.Collections.Generic;
+namespace Jalrinix.Schedule.WorkItems;
 
-namespace Jalrinix.Schedule.WorkItems
+public class WorkItemOutputDto
 {
-    public class WorkItemOutputDto
-    {
-        public Guid Id { get; set; }
-        public Guid? ScheduleId { get; set; }
-        public string Name { get; set; }
-        public string Description { get; set; }
-        public Guid? UserId { get; set; }
-        public string UserName { get; set; }
-        public DateTime? CreateTime { get; set; }
-        public DateTime? CompletedTime { get; set; }
-        public bool IsCompleted { get; set; }
-        public List<string> FileToken { get; set; }
-        public List<string> Labels { get; set; }
-        public List<Guid> ScheduleParticipantIds { get; set; }
-        public string BusinessType { get; set; }
-        public Guid? BusinessId { get; set; }
-        public Guid? BusinessExecId { get; set; }
-    }
+    public Guid Id { get; set; }
+    public Guid? ScheduleId { get; set; }
+    public string Name { get; set; }
+    public string Description { get; set; }
+    public Guid? UserId { get; set; }
+    public string UserName { get; set; }
+    public DateTime? CreateTime { get; set; }
+    public DateTime? CompletedTime { get; set; }
+    public bool IsCompleted { get; set; }
+    public List<string> FileToken { get; set; }
+    public List<string> Labels { get; set; }
+    public List<Guid> ScheduleParticipantIds { get; set; }
+    public string BusinessType { get; set; }
+    public Guid? BusinessId { get; set; }
+    public Guid? BusinessExecId { get; set; }
 }

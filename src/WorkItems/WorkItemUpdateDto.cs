@@ -1,19 +1,15 @@
-using System;
-using System.Collections.Generic;
+namespace Jalrinix.Schedule.WorkItems;
 
-namespace Jalrinix.Schedule.WorkItems
+public class WorkItemUpdateDto
 {
-    public class WorkItemUpdateDto
-    {
-        public string Name { get; set; }
-        public string Description { get; set; }
-        public Guid? ScheduleId { get; set; }
-        public bool IsCompleted { get; set; }
-        public DateTime? CompletedTime { get; set; }
-        public Guid? UserId { get; set; }
-        public DateTime? CreateTime { get; set; }
-        public List<string> FileToken { get; set; }
-        public List<string> Labels { get; set; }
-        public List<Guid> ScheduleParticipantIds { get; set; }
-    }
+    public string Name { get; set; }
+    public string Description { get; set; }
+    public Guid? ScheduleId { get; set; }
+    public bool IsCompleted { get; set; }
+    public DateTime? CompletedTime { get; set; }
+    public Guid? UserId { get; set; }
+    public DateTime? CreateTime { get; set; }
+    public List<string> FileToken { get; set; }
+    public List<string> Labels { get; set; }
+    public List<Guid> ScheduleParticipantIds { get; set; }
 }

@@ -1,11 +1,8 @@
-using System;
+namespace Jalrinix.Schedule.ScheduleRemindConfigs.Dto;
 
-namespace Jalrinix.Schedule.ScheduleRemindConfigs.Dto
+public class ScheduleRemindConfigDeleteDto
 {
-    public class ScheduleRemindConfigDeleteDto
-    {
-        public Guid ScheduleId { get; set; }
-        public string RemindRule { get; set; }
-        public Guid? UserId { get; set; }
-    }
+    public Guid ScheduleId { get; set; }
+    public string RemindRule { get; set; }
+    public Guid? UserId { get; set; }
 }
