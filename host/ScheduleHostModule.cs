@@ -17,8 +17,8 @@ public class ScheduleHostModule : AbpModule
 {
     public override void ConfigureServices(ServiceConfigurationContext context)
     {
-        var connectionString = context.Services.GetConfiguration().GetConnectionString("Default");
-        context.Services.AddAbpDbContext<ScheduleDbContext>(options => options.UseSqlite(connectionString));
+        var configuration = context.Services.GetConfiguration();
+        context.Services.AddAbpDbContext<ScheduleDbContext>(options => options.UseSqlite(configuration.GetConnectionString("Default")));
     }
 
     public override void OnApplicationInitialization(ApplicationInitializationContext context)
