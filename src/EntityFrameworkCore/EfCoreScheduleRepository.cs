@@ -114,14 +114,16 @@ public class EfCoreScheduleRepository : EfCoreRepository<ScheduleDbContext, Sche
             var scheduleParticipants = participants.Where(x => x.ScheduleId == schedule.Id).ToList();
             var scheduleWorkItems = workItems.Where(x => x.ScheduleId == schedule.Id).ToList();
             var scheduleBusinesses = businesses.Where(x => x.ScheduleId == schedule.Id).ToList();
+            var planning = plannings.FirstOrDefault(x => x.ScheduleId == schedule.Id);
+            var remindConfig = remindConfigs.FirstOrDefault(x => x.ScheduleId == schedule.Id);
             var count = new[] { 1, scheduleFiles.Count, scheduleLabels.Count, scheduleParticipants.Count, scheduleWorkItems.Count, scheduleBusinesses.Count }.Max();
             for (var i = 0; i < count; i++)
             {
                 rows.Add(new ScheduleWithNavigationProperties
                 {
                     ScheduleEntity = schedule,
-                    SchedulePlanning = plannings.FirstOrDefault(x => x.ScheduleId == schedule.Id),
-                    ScheduleRemindConfig = remindConfigs.FirstOrDefault(x => x.ScheduleId == schedule.Id),
+                    SchedulePlanning = planning,
+                    ScheduleRemindConfig = remindConfig,
                     ScheduleFile = scheduleFiles.ElementAtOrDefault(i),
                     ScheduleLabel = scheduleLabels.ElementAtOrDefault(i),
                     ScheduleParticipant = scheduleParticipants.ElementAtOrDefault(i),

@@ -63,6 +63,7 @@ public class EfCoreWorkItemRepository : EfCoreRepository<ScheduleDbContext, Work
             var workItemParticipants = participants.Where(x => x.WorkItemId == workItem.Id).ToList();
             var workItemFiles = files.Where(x => x.WorkItemId == workItem.Id).ToList();
             var workItemLabels = labels.Where(x => x.WorkItemId == workItem.Id).ToList();
+            var business = businesses.FirstOrDefault(x => x.WorkItemId == workItem.Id);
             var count = new[] { 1, workItemParticipants.Count, workItemFiles.Count, workItemLabels.Count }.Max();
             for (var i = 0; i < count; i++)
             {
@@ -70,7 +71,7 @@ public class EfCoreWorkItemRepository : EfCoreRepository<ScheduleDbContext, Work
                 {
                     ScheduleEntity = schedule,
                     WorkItem = workItem,
-                    WorkItemBusiness = businesses.FirstOrDefault(x => x.WorkItemId == workItem.Id),
+                    WorkItemBusiness = business,
                     WorkItemParticipant = workItemParticipants.ElementAtOrDefault(i),
                     WorkItemFile = workItemFiles.ElementAtOrDefault(i),
                     WorkItemLabel = workItemLabels.ElementAtOrDefault(i)
