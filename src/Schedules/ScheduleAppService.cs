@@ -73,8 +73,13 @@ namespace Jalrinix.Schedule.Schedules
             var scheduleOutput = new ScheduleOutputDto();
             if (schedules.Count > 0)
             {
-                var userId = schedules[0].ScheduleEntity.UserId.Value;
-                var userModels = await _userMapper.MapByIdsAsync(new[] { userId });
+                var userIds = new List<Guid>();
+                if (schedules[0].ScheduleEntity.UserId.HasValue)
+                {
+                    userIds.Add(schedules[0].ScheduleEntity.UserId.Value);
+                }
+
+                var userModels = await _userMapper.MapByIdsAsync(userIds.ToArray());
                 scheduleOutput = await GenerateScheduleOutputDto(schedules, userModels);
             }
 

@@ -88,6 +88,18 @@ public class ScheduleTests : IClassFixture<ScheduleApp>
     }
 
     [Fact]
+    public async Task Detail_of_a_device_schedule_without_owner_has_no_user_name()
+    {
+        var created = await Create(null, new ScheduleCreateDto { Description = "From a device only" }, "imei-detail");
+
+        var detail = await _app.Get<ScheduleOutputDto>(null, $"api/app/schedule/{created.Id}/schedule-by-id", "imei-detail");
+
+        Assert.Equal(("From a device only", null), (detail.Description, detail.UserName));
+        Assert.Equal(created.Id, Assert.Single(detail.WorkItemOutputDtos).ScheduleId);
+        Assert.Equal("随手记", Assert.Single(detail.BusinessTypes).BusinessTypeName);
+    }
+
+    [Fact]
     public async Task Day_view_gives_each_schedule_in_the_inclusive_range_once()
     {
         var files = new List<string> { Guid.NewGuid().ToString(), Guid.NewGuid().ToString() };
