@@ -23,14 +23,7 @@ public class EfCoreScheduleTempRepository : EfCoreRepository<ScheduleDbContext, 
         int skipCount = 0)
     {
         var query = ApplyFilter(await GetQueryableAsync(), filterText, name, description, userId, createTimeMin, createTimeMax);
-        var scheduleTemps = await query.OrderBy(string.IsNullOrWhiteSpace(sorting) ? "Id" : sorting).PageBy(skipCount, maxResultCount).ToListAsync();
-        var result = new List<ScheduleTempWithNavigationProperties>();
-        foreach (var scheduleTemp in scheduleTemps)
-        {
-            result.Add(await GetNavigationPropertiesAsync(scheduleTemp));
-        }
-
-        return result;
+        return await GetNavigationPropertiesAsync(await query.OrderBy(string.IsNullOrWhiteSpace(sorting) ? "Id" : sorting).PageBy(skipCount, maxResultCount).ToListAsync());
     }
 
     public virtual async Task<long> GetCountAsync(
@@ -46,17 +39,20 @@ public class EfCoreScheduleTempRepository : EfCoreRepository<ScheduleDbContext, 
 
     public virtual async Task<ScheduleTempWithNavigationProperties> GetWithNavigationPropertiesAsync(Guid id)
     {
-        return await GetNavigationPropertiesAsync(await GetAsync(id));
+        return (await GetNavigationPropertiesAsync(new List<ScheduleTemp> { await GetAsync(id) }))[0];
     }
 
-    protected virtual async Task<ScheduleTempWithNavigationProperties> GetNavigationPropertiesAsync(ScheduleTemp scheduleTemp)
+    protected virtual async Task<List<ScheduleTempWithNavigationProperties>> GetNavigationPropertiesAsync(List<ScheduleTemp> scheduleTemps)
     {
-        return new ScheduleTempWithNavigationProperties
+        var ids = scheduleTemps.Select(x => x.Id).ToList();
+        var businessTemps = await DbContext.ScheduleBusinessTemps.Where(x => ids.Contains(x.ScheduleTempId)).ToListAsync();
+        var workItemTemps = await DbContext.WorkItemTemps.Where(x => ids.Contains(x.ScheduleTempId)).ToListAsync();
+        return scheduleTemps.Select(scheduleTemp => new ScheduleTempWithNavigationProperties
         {
             ScheduleTemp = scheduleTemp,
-            ScheduleBusinessTemps = await DbContext.ScheduleBusinessTemps.Where(x => x.ScheduleTempId == scheduleTemp.Id).ToListAsync(),
-            WorkItemTemps = await DbContext.WorkItemTemps.Where(x => x.ScheduleTempId == scheduleTemp.Id).ToListAsync()
-        };
+            ScheduleBusinessTemps = businessTemps.Where(x => x.ScheduleTempId == scheduleTemp.Id).ToList(),
+            WorkItemTemps = workItemTemps.Where(x => x.ScheduleTempId == scheduleTemp.Id).ToList()
+        }).ToList();
     }
 
     protected virtual IQueryable<ScheduleTemp> ApplyFilter(
