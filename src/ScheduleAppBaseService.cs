@@ -38,7 +38,7 @@ public abstract class ScheduleAppBaseService:ApplicationService
                 return false;
             }
         }
-        else if (imei!=GetImie())
+        else if (imei.IsNullOrEmpty() || imei!=GetImie())
         {
             return false;
         }

@@ -72,7 +72,7 @@ namespace Jalrinix.Schedule.ScheduleBusinesses
                             BusinessId = item.BusinessId
                         };
 
-                        await _scheduleBusinessRepository.InsertAsync(scheduleParticipant);
+                        await _scheduleBusinessRepository.InsertAsync(scheduleParticipant, true);
                     }
                 }
             }

@@ -72,7 +72,7 @@ namespace Jalrinix.Schedule.ScheduleFiles
                             FileToken = Guid.Parse(item)
                         };
 
-                        await _scheduleFileRepository.InsertAsync(scheduleParticipant);
+                        await _scheduleFileRepository.InsertAsync(scheduleParticipant, true);
                     }
                 }
             }

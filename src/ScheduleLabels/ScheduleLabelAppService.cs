@@ -74,7 +74,7 @@ namespace Jalrinix.Schedule.ScheduleLabels
                             Label = item
                         };
 
-                        await _scheduleLabelRepository.InsertAsync(scheduleParticipant);
+                        await _scheduleLabelRepository.InsertAsync(scheduleParticipant, true);
                     }
                 }
             }

@@ -72,7 +72,7 @@ namespace Jalrinix.Schedule.ScheduleParticipants
                             UserId = item
                         };
 
-                        await _scheduleParticipantRepository.InsertAsync(scheduleParticipant);
+                        await _scheduleParticipantRepository.InsertAsync(scheduleParticipant, true);
                     }
                 }
             }

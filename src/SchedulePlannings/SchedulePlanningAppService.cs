@@ -3,6 +3,7 @@ using System;
 using System.Threading.Tasks;
 using Jalrinix.Schedule.Schedules;
 using Jalrinix.Utility.Date;
+using Microsoft.AspNetCore.Authorization;
 using Volo.Abp;
 using Volo.Abp.Application.Dtos;
 using Volo.Abp.Application.Services;
@@ -42,11 +43,13 @@ namespace Jalrinix.Schedule.SchedulePlannings
             return ObjectMapper.Map<SchedulePlanning, SchedulePlanningDto>(await _schedulePlanningRepository.GetAsync(id));
         }
 
+        [Authorize(SchedulePermissions.Schedules.Delete)]
         public virtual async Task DeleteAsync(Guid id)
         {
             await _schedulePlanningRepository.DeleteAsync(id);
         }
 
+        [Authorize(SchedulePermissions.Schedules.Create)]
         public virtual async Task<SchedulePlanningDto> CreateAsync(SchedulePlanningCreateDto input)
         {
             var schedulePlanning = ObjectMapper.Map<SchedulePlanningCreateDto, SchedulePlanning>(input);
@@ -55,6 +58,7 @@ namespace Jalrinix.Schedule.SchedulePlannings
             return ObjectMapper.Map<SchedulePlanning, SchedulePlanningDto>(schedulePlanning);
         }
 
+        [Authorize(SchedulePermissions.Schedules.Edit)]
         public virtual async Task<SchedulePlanningDto> UpdateAsync(Guid id, SchedulePlanningUpdateDto input)
         {
             var schedulePlanning = await _schedulePlanningRepository.GetAsync(id);

@@ -42,10 +42,14 @@ namespace Jalrinix.Schedule.ScheduleRemindConfigs
             return ObjectMapper.Map<ScheduleRemindConfig, ScheduleRemindConfigDto>(await _scheduleRemindConfigRepository.GetAsync(id));
         }
 
+        [Authorize(SchedulePermissions.Schedules.Delete)]
         public virtual async Task DeleteAsync(Guid id)
         {
-            CurrentUser.GetId();
-            await _scheduleRemindConfigRepository.DeleteAsync(id);
+            var userId = CurrentUser.GetId();
+            if ((await _scheduleRemindConfigRepository.FindAsync(id))?.UserId == userId)
+            {
+                await _scheduleRemindConfigRepository.DeleteAsync(id);
+            }
         }
 
         /// <summary>
@@ -102,6 +106,11 @@ namespace Jalrinix.Schedule.ScheduleRemindConfigs
             input.UserId = userId;
 
             var scheduleRemindConfig = await _scheduleRemindConfigRepository.GetAsync(id);
+            if (scheduleRemindConfig.UserId != userId)
+            {
+                return null;
+            }
+
             ObjectMapper.Map(input,scheduleRemindConfig);
             scheduleRemindConfig = await _scheduleRemindConfigRepository.UpdateAsync(scheduleRemindConfig);
             return ObjectMapper.Map<ScheduleRemindConfig, ScheduleRemindConfigDto>(scheduleRemindConfig);

@@ -77,6 +77,12 @@ namespace Jalrinix.Schedule.Schedules
                 if (schedules[0].ScheduleEntity.UserId.HasValue)
                 {
                     userIds.Add(schedules[0].ScheduleEntity.UserId.Value);
+                    userIds.AddRange(schedules.Where(x => x.ScheduleParticipant != null).Select(x => x.ScheduleParticipant.UserId).Distinct());
+                }
+
+                if (!CheckUser(userIds, schedules[0].ScheduleEntity.Imei))
+                {
+                    return scheduleOutput;
                 }
 
                 var userModels = await _userMapper.MapByIdsAsync(userIds.ToArray());
@@ -297,7 +303,11 @@ namespace Jalrinix.Schedule.Schedules
 
         public virtual async Task DeleteAsync(Guid id)
         {
-            await _scheduleRepository.DeleteAsync(id);
+            var schedule = await _scheduleRepository.FindAsync(id);
+            if (schedule != null && CheckUser(schedule.UserId.HasValue ? new List<Guid> { schedule.UserId.Value } : new List<Guid>(), schedule.Imei))
+            {
+                await _scheduleRepository.DeleteAsync(id);
+            }
         }
 
         public virtual async Task<ScheduleDto> CreateAsync(ScheduleCreateDto input)

@@ -67,20 +67,20 @@ namespace Jalrinix.Schedule.WorkItemFiles
         /// A null list adds nothing. Each entry must parse as a Guid; one that does not throws a
         /// FormatException, and files added before it stay inserted.
         /// </summary>
+        [Authorize("Schedule.WorkItems.Create")]
         public virtual async Task AddWorkItemFileListAsync(Guid workItemId, ICollection<string> fileIds)
         {
             if (fileIds is not null)
             {
                 foreach (string itemId in fileIds)
                 {
-                    // The duplicate check queries the store once per entry, so an id repeated
-                    // within the list can still be inserted twice.
+                    // The duplicate check queries the store once per entry, so each insert is saved at once.
                     if(!(await _workItemFileRepository.GetQueryableAsync()).Any(x=>x.WorkItemId == workItemId && x.FileToken == Guid.Parse(itemId)))
                     {
                         // The tenant is taken from the current context and the token is parsed
                         // again from the same string.
                         var model = new WorkItemFile() { WorkItemId = workItemId, TenantId = CurrentTenant.Id, FileToken = Guid.Parse(itemId) };
-                        await _workItemFileRepository.InsertAsync(model);
+                        await _workItemFileRepository.InsertAsync(model, true);
                     }
                 }
             }

@@ -71,22 +71,20 @@ namespace Jalrinix.Schedule.WorkItemLabels
         }
 
         /// <summary>
-        /// A null list adds nothing. A label already on the work item is skipped, but the check
-        /// runs per item against the store, so a label repeated inside the list can still be
-        /// inserted twice.
+        /// A null list adds nothing. A label already on the work item is skipped; the check runs per
+        /// item against the store, so each insert is saved at once.
         /// </summary>
+        [Authorize("Schedule.WorkItems.Create")]
         public virtual async Task AddWorkItemLabelListAsync(Guid workItemId, ICollection<string> labels)
         {
             if (labels is not null)
             {
                 foreach (string item in labels)
                 {
-                    // Only the class-level permission guards this method, not the Create
-                    // permission.
                     if (!(await _workItemLabelRepository.GetQueryableAsync()).Any(x => x.WorkItemId == workItemId && x.Label == item))
                     {
                         var model = new WorkItemLabel() { WorkItemId = workItemId, TenantId = CurrentTenant.Id, Label = item };
-                        await _workItemLabelRepository.InsertAsync(model);
+                        await _workItemLabelRepository.InsertAsync(model, true);
                     }
                 }
             }

@@ -56,6 +56,7 @@ public class WorkItemParticipantAppService : ScheduleAppBaseService, IWorkItemPa
         return ObjectMapper.Map<WorkItemParticipant, WorkItemParticipantDto>(workItemParticipant);
     }
 
+    [Authorize("Schedule.WorkItems.Create")]
     public virtual async Task AddWorkItemParticipantListAsync(Guid workItemId, ICollection<Guid> userIds)
     {
         foreach (var item in userIds)
@@ -69,7 +70,7 @@ public class WorkItemParticipantAppService : ScheduleAppBaseService, IWorkItemPa
                     TenantId = CurrentTenant.Id,
                     UserId = item,
                 };
-                await _workItemParticipantRepository.InsertAsync(workItemParticipant);
+                await _workItemParticipantRepository.InsertAsync(workItemParticipant, true);
             }
         }
     }

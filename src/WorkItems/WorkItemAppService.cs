@@ -161,7 +161,11 @@ public class WorkItemAppService : ScheduleAppBaseService, IWorkItemAppService
 
     public virtual async Task DeleteAsync(Guid id)
     {
-        await _workItemRepository.DeleteAsync(id);
+        var workItem = await _workItemRepository.FindAsync(id);
+        if (workItem != null && CheckUser(workItem.UserId.HasValue ? new List<Guid> { workItem.UserId.Value } : new List<Guid>(), workItem.Imei))
+        {
+            await _workItemRepository.DeleteAsync(id);
+        }
     }
 
     public virtual async Task<WorkItemDto> CreateAsync(WorkItemCreateDto input)

@@ -70,6 +70,12 @@ public class CrudTests : IClassFixture<ScheduleApp>
         Assert.Equal(HttpStatusCode.Forbidden, await _app.Status(HttpMethod.Post, Carol, "api/app/schedule-remind-config",
             new ScheduleRemindConfigCreateDto { ScheduleId = Guid.NewGuid(), RemindRule = "5" }));
         Assert.Equal(HttpStatusCode.NotFound, await _app.Status(HttpMethod.Get, null, $"api/app/schedule-cycle/{Guid.NewGuid()}"));
+        Assert.Equal(HttpStatusCode.Unauthorized, await _app.Status(HttpMethod.Post, null, "api/app/schedule-planning", new { scheduleId = Guid.NewGuid() }));
+        Assert.Equal(HttpStatusCode.Forbidden, await _app.Status(HttpMethod.Delete, Bob, $"api/app/schedule-planning/{Guid.NewGuid()}"));
+        foreach (var list in new[] { "work-item-file/work-item-file-list", "work-item-label/work-item-label-list", "work-item-participant/work-item-participant-list" })
+        {
+            Assert.Equal(HttpStatusCode.Forbidden, await _app.Status(HttpMethod.Post, Carol, $"api/app/{list}?workItemId={Guid.NewGuid()}", new[] { Guid.NewGuid() }));
+        }
     }
 
     [Fact]
@@ -100,6 +106,24 @@ public class CrudTests : IClassFixture<ScheduleApp>
 
         var left = await _app.Get<PagedResultDto<ScheduleRemindConfigDto>>(Alice, $"api/app/schedule-remind-config?ScheduleId={schedule.Id}");
         Assert.Equal("60", Assert.Single(left.Items).RemindRule);
+    }
+
+    [Fact]
+    public async Task Remind_configs_are_deleted_and_updated_only_by_their_owner()
+    {
+        var alices = await _app.Post<ScheduleDto>(Alice, "api/app/schedule", new ScheduleCreateDto { Description = "Swim", RemindRule = "30" });
+        var carols = await _app.Post<ScheduleDto>(Carol, "api/app/schedule", new ScheduleCreateDto { Description = "Run", RemindRule = "30" });
+        Task<PagedResultDto<ScheduleRemindConfigDto>> Configs(Guid scheduleId) =>
+            _app.Get<PagedResultDto<ScheduleRemindConfigDto>>(Alice, $"api/app/schedule-remind-config?ScheduleId={scheduleId}");
+        var alicesConfig = Assert.Single((await Configs(alices.Id)).Items);
+
+        await _app.Status(HttpMethod.Delete, Alice, $"api/app/schedule-remind-config/{Assert.Single((await Configs(carols.Id)).Items).Id}");
+        Assert.Null(await _app.Put<ScheduleRemindConfigDto>(Carol, $"api/app/schedule-remind-config/{alicesConfig.Id}",
+            new ScheduleRemindConfigUpdateDto { ScheduleId = alices.Id, RemindRule = "5" }));
+
+        Assert.Single((await Configs(carols.Id)).Items);
+        var left = Assert.Single((await Configs(alices.Id)).Items);
+        Assert.Equal((Alice, "30"), (left.UserId, left.RemindRule));
     }
 
     [Fact]

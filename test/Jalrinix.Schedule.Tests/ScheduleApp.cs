@@ -8,7 +8,7 @@ namespace Jalrinix.Schedule.Tests;
 
 /// <summary>
 /// The real host with a fresh SQLite file and the tests' own users; Alice holds every permission, Carol only
-/// Schedule.Schedules.Edit, Bob and Dave none; Alice and Dave have a device (imei), Bob and Carol none.
+/// Schedule.Schedules.Edit and Schedule.WorkItems, Bob and Dave none; Alice and Dave have a device (imei), Bob and Carol none.
 /// </summary>
 public class ScheduleApp : WebApplicationFactory<Program>
 {
@@ -30,7 +30,7 @@ public class ScheduleApp : WebApplicationFactory<Program>
                 "Schedule.WorkItems", "Schedule.WorkItems.Create", "Schedule.WorkItems.Edit", "Schedule.WorkItems.Delete"
             }),
             (Bob, "Bob", "", Array.Empty<string>()),
-            (Carol, "Carol", "", new[] { "Schedule.Schedules.Edit" }),
+            (Carol, "Carol", "", new[] { "Schedule.Schedules.Edit", "Schedule.WorkItems" }),
             (Dave, "Dave", "imei-dave", Array.Empty<string>())
         };
         for (var i = 0; i < users.Length; i++)

@@ -55,6 +55,7 @@ public class ScheduleTests : IClassFixture<ScheduleApp>
         Assert.Equal("Budget review", (await _app.Get<ScheduleDto>(Alice, $"api/app/schedule/{created.Id}")).Name);
         var listed = await _app.Get<PagedResultDto<ScheduleDto>>(Alice, $"api/app/schedule?Name=Budget&UserId={Alice}&Status=0");
         Assert.Equal(created.Id, Assert.Single(listed.Items).Id);
+        await _app.Status(HttpMethod.Delete, Bob, $"api/app/schedule/{created.Id}");
 
         var updated = await _app.Put<ScheduleDto>(Alice, $"api/app/schedule/{created.Id}", new ScheduleUpdateDto
         {
@@ -75,10 +76,14 @@ public class ScheduleTests : IClassFixture<ScheduleApp>
         var created = await Create(Alice, new ScheduleCreateDto
         {
             Description = "Dentist", PlanStartTime = Day(4).AddHours(8), PlanEndTime = Day(4).AddHours(9), RemindRule = "15",
-            Labels = new() { "health", "teeth" }
+            Labels = new() { "health", "teeth" }, ScheduleParticipantIds = new() { Bob }
         });
+        var url = $"api/app/schedule/{created.Id}/schedule-by-id";
 
-        var detail = await _app.Get<ScheduleOutputDto>(Alice, $"api/app/schedule/{created.Id}/schedule-by-id");
+        var detail = await _app.Get<ScheduleOutputDto>(Alice, url);
+        Assert.Equal("Dentist", (await _app.Get<ScheduleOutputDto>(Bob, url)).Name);
+        Assert.Null((await _app.Get<ScheduleOutputDto>(Carol, url)).Name);
+        Assert.Null((await _app.Get<ScheduleOutputDto>(null, url)).Name);
 
         Assert.Equal(("Alice", "15", Day(4).AddHours(8), Day(4).AddHours(9)), (detail.UserName, detail.RemindRule, detail.PlanStartTime, detail.PlanEndTime));
         Assert.Equal(new[] { "health", "teeth" }, detail.Labels.Order());

@@ -29,6 +29,7 @@ public class WorkItemTests : IClassFixture<ScheduleApp>
         var created = await _app.Post<WorkItemDto>(Alice, "api/app/work-item",
             new WorkItemCreateDto { Description = "Buy a new keyboard", Labels = new() { "shop" } });
         var url = $"api/app/work-item/{created.Id}";
+        await _app.Status(HttpMethod.Delete, null, url);
 
         Assert.Equal(("Buy a new ke", Alice), (created.Name, created.UserId));
         Assert.Equal(created.Id, (await _app.Get<WorkItemDto>(Alice, url)).Id);
