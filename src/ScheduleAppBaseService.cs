@@ -9,8 +9,6 @@ namespace Jalrinix.Schedule;
 
 public abstract class ScheduleAppBaseService:ApplicationService
 {
-   
-    private IHttpContextAccessor _httpContextAccessor;
     protected IHttpContextAccessor httpContextAccessor =>
             LazyServiceProvider.LazyGetRequiredService<IHttpContextAccessor>();
     
@@ -20,11 +18,9 @@ public abstract class ScheduleAppBaseService:ApplicationService
         ObjectMapperContext = typeof(ScheduleApplicationModule);
     }
 
-    public string GetImie()
+    public string GetImei()
     {
-        var httpContext = httpContextAccessor.HttpContext;
-        var imei = (string)httpContext.Request.Headers["Imei"];
-        return imei;
+        return httpContextAccessor.HttpContext.Request.Headers["Imei"];
     }
 
     public bool CheckUser(List<Guid> userIds, string imei)
@@ -38,7 +34,7 @@ public abstract class ScheduleAppBaseService:ApplicationService
                 return false;
             }
         }
-        else if (imei.IsNullOrEmpty() || imei!=GetImie())
+        else if (imei.IsNullOrEmpty() || imei!=GetImei())
         {
             return false;
         }

@@ -99,7 +99,7 @@ namespace Jalrinix.Schedule.Schedules
                 input.Name,
                 input.Description,
                 input.UserId,
-                GetImie(),
+                GetImei(),
                 input.CreateTimeMin,
                 input.CreateTimeMax,
                 input.Status);
@@ -109,7 +109,7 @@ namespace Jalrinix.Schedule.Schedules
                 input.Name,
                 input.Description,
                 input.UserId,
-                GetImie(),
+                GetImei(),
                 input.CreateTimeMin,
                 input.CreateTimeMax,
                 input.Status,
@@ -132,7 +132,7 @@ namespace Jalrinix.Schedule.Schedules
                 null,
                 null,
                 input.UserId,
-                GetImie(),
+                GetImei(),
                 null,
                 null,
                 input.PlanStartTimeMin,
@@ -144,7 +144,7 @@ namespace Jalrinix.Schedule.Schedules
                 null,
                 null,
                 input.UserId,
-                GetImie(),
+                GetImei(),
                 null,
                 null,
                 input.PlanStartTimeMin,
@@ -244,14 +244,14 @@ namespace Jalrinix.Schedule.Schedules
                 null,
                 null,
                 input.UserId,
-                GetImie());
+                GetImei());
             //首页查询收集箱
             var items = await _scheduleRepository.GetListWithNavigationPropertiesAsync(
                 null,
                 null,
                 null,
                 input.UserId,
-                GetImie(),
+                GetImei(),
                 sorting: input.Sorting,
                 maxResultCount: input.MaxResultCount,
                 skipCount: input.SkipCount);
@@ -331,7 +331,7 @@ namespace Jalrinix.Schedule.Schedules
                 input.CreateTime,
                 ScheduleStatus.NotStarted,
                 input.Priority,
-                GetImie()
+                GetImei()
             );
             schedule.TenantId = CurrentTenant.Id;
             schedule = await _scheduleRepository.InsertAsync(schedule, true);

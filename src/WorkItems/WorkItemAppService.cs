@@ -186,7 +186,7 @@ public class WorkItemAppService : ScheduleAppBaseService, IWorkItemAppService
             ,input.IsCompleted, input.CompletedTime, userId,input.CreateTime);
         
         workItem.TenantId = CurrentTenant.Id;
-        workItem.Imei = GetImie();
+        workItem.Imei = GetImei();
         workItem = await _workItemRepository.InsertAsync(workItem);
 
         if (input.FileToken!=null && input.FileToken.Count>0)
