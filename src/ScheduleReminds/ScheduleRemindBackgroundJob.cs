@@ -56,7 +56,7 @@ namespace Jalrinix.Schedule.ScheduleReminds
                         // 发送推送
                         await _notificationAppService.SendMessageAsync(new SendMessageDto
                         {
-                            MessageType = "Schedule",
+                            MessageType = ScheduleNotificationConsts.ScheduleMessageType,
                             EntityId = config.ScheduleId.ToString(),
                             Content = "日程【" + schedule.Name + "】即将开始",
                             NotificationType = NotificationType.System,
@@ -77,7 +77,7 @@ namespace Jalrinix.Schedule.ScheduleReminds
                         //发送系统消息
                         await _notificationAppService.SendSystemNotificationAsync(new CreateNotificationBodyDto
                         {
-                            MessageType = "Schedule",
+                            MessageType = ScheduleNotificationConsts.ScheduleMessageType,
                             EntityId = config.ScheduleId.ToString(),
                             Content = "日程【" + schedule.Name + "】即将开始",
                         });

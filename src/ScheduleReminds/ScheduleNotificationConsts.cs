@@ -1,6 +1,6 @@
 namespace Jalrinix.Schedule.ScheduleReminds
 {
-    public static class ScheduleNitificationConsts
+    public static class ScheduleNotificationConsts
     {
         /// <summary>
         /// Message type value used to tag schedule messages.
