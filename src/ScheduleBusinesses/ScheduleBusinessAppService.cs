@@ -64,7 +64,7 @@ namespace Jalrinix.Schedule.ScheduleBusinesses
                     bool exists=(await _scheduleBusinessRepository.GetQueryableAsync()).Any(x => x.ScheduleId == scheduleId && x.BusinessType==item.BusinessType && x.BusinessId==item.BusinessId);
                     if (!exists)
                     {
-                        var scheduleParticipant = new ScheduleBusiness()
+                        var scheduleBusiness = new ScheduleBusiness()
                         {
                             ScheduleId = scheduleId,
                             TenantId = CurrentTenant.Id,
@@ -72,7 +72,7 @@ namespace Jalrinix.Schedule.ScheduleBusinesses
                             BusinessId = item.BusinessId
                         };
 
-                        await _scheduleBusinessRepository.InsertAsync(scheduleParticipant, true);
+                        await _scheduleBusinessRepository.InsertAsync(scheduleBusiness, true);
                     }
                 }
             }

@@ -65,14 +65,14 @@ namespace Jalrinix.Schedule.ScheduleFiles
                     bool exists=(await _scheduleFileRepository.GetQueryableAsync()).Any(x => x.ScheduleId == scheduleId && x.FileToken==Guid.Parse(item));
                     if (!exists)
                     {
-                        var scheduleParticipant = new ScheduleFile()
+                        var scheduleFile = new ScheduleFile()
                         {
                             ScheduleId = scheduleId,
                             TenantId = CurrentTenant.Id,
                             FileToken = Guid.Parse(item)
                         };
 
-                        await _scheduleFileRepository.InsertAsync(scheduleParticipant, true);
+                        await _scheduleFileRepository.InsertAsync(scheduleFile, true);
                     }
                 }
             }

@@ -67,14 +67,14 @@ namespace Jalrinix.Schedule.ScheduleLabels
                     bool exists=(await _scheduleLabelRepository.GetQueryableAsync()).Any(x => x.ScheduleId == scheduleId && x.Label==item);
                     if (!exists)
                     {
-                        var scheduleParticipant = new ScheduleLabel()
+                        var scheduleLabel = new ScheduleLabel()
                         {
                             ScheduleId = scheduleId,
                             TenantId = CurrentTenant.Id,
                             Label = item
                         };
 
-                        await _scheduleLabelRepository.InsertAsync(scheduleParticipant, true);
+                        await _scheduleLabelRepository.InsertAsync(scheduleLabel, true);
                     }
                 }
             }

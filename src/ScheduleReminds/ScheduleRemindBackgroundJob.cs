@@ -18,21 +18,21 @@ namespace Jalrinix.Schedule.ScheduleReminds
     /// </summary>
     public class ScheduleRemindBackgroundJob : AsyncBackgroundJob<ScheduleRemindBackgroundJobArgs>, ITransientDependency
     {
-        private readonly IScheduleRemindConfigRepository scheduleRemindConfigRepository;
+        private readonly IScheduleRemindConfigRepository _scheduleRemindConfigRepository;
         private readonly IScheduleRepository _scheduleRepository;
         private readonly INotificationAppService _notificationAppService;
 
         /// <summary>
         /// 日程短信提醒任务
         /// </summary>
-        /// <param name="scheduleRemindConfigs">配置仓储</param>
-        /// <param name="scheduleEntities">日程仓储</param>
+        /// <param name="scheduleRemindConfigRepository">配置仓储</param>
+        /// <param name="scheduleRepository">日程仓储</param>
         /// <param name="notificationAppService">推送消息服务</param>
-        public ScheduleRemindBackgroundJob(IScheduleRemindConfigRepository scheduleRemindConfigs,
-            IScheduleRepository scheduleEntities, INotificationAppService notificationAppService)
+        public ScheduleRemindBackgroundJob(IScheduleRemindConfigRepository scheduleRemindConfigRepository,
+            IScheduleRepository scheduleRepository, INotificationAppService notificationAppService)
         {
-            scheduleRemindConfigRepository = scheduleRemindConfigs;
-            _scheduleRepository = scheduleEntities;
+            _scheduleRemindConfigRepository = scheduleRemindConfigRepository;
+            _scheduleRepository = scheduleRepository;
             _notificationAppService = notificationAppService;
         }
 
@@ -44,7 +44,7 @@ namespace Jalrinix.Schedule.ScheduleReminds
         [UnitOfWork]
         public override async Task ExecuteAsync(ScheduleRemindBackgroundJobArgs args)
         {
-            var config = await scheduleRemindConfigRepository.FindAsync(args.RemindConfigId);
+            var config = await _scheduleRemindConfigRepository.FindAsync(args.RemindConfigId);
 
             if (config != null)
             {

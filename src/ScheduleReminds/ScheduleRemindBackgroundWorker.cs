@@ -55,9 +55,9 @@ namespace Jalrinix.Schedule.ScheduleReminds
         {
             using var scope = ServiceScopeFactory.CreateScope();
 
-            var scheduleReminds = scope.ServiceProvider.GetRequiredService<IScheduleRemindRepository>();
-            var scheduleRemindConfigs = scope.ServiceProvider.GetRequiredService<IScheduleRemindConfigRepository>();
-            var scheduleEntities = scope.ServiceProvider.GetRequiredService<IScheduleRepository>();
+            var scheduleRemindRepository = scope.ServiceProvider.GetRequiredService<IScheduleRemindRepository>();
+            var scheduleRemindConfigRepository = scope.ServiceProvider.GetRequiredService<IScheduleRemindConfigRepository>();
+            var scheduleRepository = scope.ServiceProvider.GetRequiredService<IScheduleRepository>();
             var schedulePlanningRepository = scope.ServiceProvider.GetRequiredService<ISchedulePlanningRepository>();
             var backgroundJobManager = scope.ServiceProvider.GetRequiredService<IBackgroundJobManager>();
 
@@ -71,13 +71,13 @@ namespace Jalrinix.Schedule.ScheduleReminds
                 var end = tomorrow.ToEnd();
 
                 // 下一天所有的待发布日程
-                var schedules= await scheduleEntities.GetListAsync(start: start, end: end, status: ScheduleStatus.Pending);
+                var schedules= await scheduleRepository.GetListAsync(start: start, end: end, status: ScheduleStatus.Pending);
 
                 foreach (var schedule in schedules)
                 {
                     if (schedule.UserId != null)
                     {
-                        var configs = await scheduleRemindConfigs.GetListByScheduleAsync(schedule.Id, schedule.UserId);
+                        var configs = await scheduleRemindConfigRepository.GetListByScheduleAsync(schedule.Id, schedule.UserId);
 
                         if (configs.Any())
                         {
@@ -105,7 +105,7 @@ namespace Jalrinix.Schedule.ScheduleReminds
                                                 1, //待提醒状态
                                                 1, //提醒结果
                                                 schedule.TenantId);
-                                            await scheduleReminds.InsertAsync(remind);
+                                            await scheduleRemindRepository.InsertAsync(remind);
 
                                             await backgroundJobManager.EnqueueAsync(
                                                 new ScheduleRemindBackgroundJobArgs

@@ -21,9 +21,9 @@ namespace Jalrinix.Schedule.Schedules;
 /// </summary>
 public class UserRegisteredEventHandler : IDistributedEventHandler<EntityUpdatedEto<UserEto>>,ITransientDependency
 {
-    private readonly IScheduleRepository _scheduleEntities;
+    private readonly IScheduleRepository _scheduleRepository;
     private readonly IWorkItemRepository _workItemRepository;
-    private readonly IScheduleRemindConfigRepository _scheduleRemindConfigs;
+    private readonly IScheduleRemindConfigRepository _scheduleRemindConfigRepository;
     private readonly ILogger<UserRegisteredEventHandler> _logger;
     private readonly IJalrizoUserLookupService _jalrizoUserLookupService;
     private readonly IHdUserAppService _hdUserAppService;
@@ -33,18 +33,18 @@ public class UserRegisteredEventHandler : IDistributedEventHandler<EntityUpdated
     /// <summary>
     /// 构造函数
     /// </summary>
-    /// <param name="scheduleEntities"></param>
+    /// <param name="scheduleRepository"></param>
     /// <param name="workItemRepository"></param>
-    /// <param name="scheduleRemindConfigs"></param>
+    /// <param name="scheduleRemindConfigRepository"></param>
     /// <param name="logger"></param>
     /// <param name="jalrizoUserLookupService"></param>
-    public UserRegisteredEventHandler(IScheduleRepository scheduleEntities, IWorkItemRepository workItemRepository,
-      IScheduleRemindConfigRepository scheduleRemindConfigs, ILogger<UserRegisteredEventHandler> logger,
+    public UserRegisteredEventHandler(IScheduleRepository scheduleRepository, IWorkItemRepository workItemRepository,
+      IScheduleRemindConfigRepository scheduleRemindConfigRepository, ILogger<UserRegisteredEventHandler> logger,
       IJalrizoUserLookupService jalrizoUserLookupService, IHdUserAppService hdUserAppService)
     {
-        _scheduleEntities = scheduleEntities;
+        _scheduleRepository = scheduleRepository;
         _workItemRepository = workItemRepository;
-        _scheduleRemindConfigs = scheduleRemindConfigs;
+        _scheduleRemindConfigRepository = scheduleRemindConfigRepository;
         _jalrizoUserLookupService = jalrizoUserLookupService;
         _hdUserAppService = hdUserAppService;
         _logger = logger;
@@ -77,30 +77,30 @@ public class UserRegisteredEventHandler : IDistributedEventHandler<EntityUpdated
                     return;
                 }
 
-                var scheduels = await _scheduleEntities.GetListAsync(imei: imei, status: ScheduleStatus.Pending);
-                _logger.LogDebug("需要更新的日程数据有:" + scheduels.Count + "条");
+                var schedules = await _scheduleRepository.GetListAsync(imei: imei, status: ScheduleStatus.Pending);
+                _logger.LogDebug("需要更新的日程数据有:" + schedules.Count + "条");
 
-                foreach (var item1 in scheduels)
+                foreach (var schedule in schedules)
                 {
-                    item1.UserId = userId;
-                    await _scheduleEntities.UpdateAsync(item1);
+                    schedule.UserId = userId;
+                    await _scheduleRepository.UpdateAsync(schedule);
 
-                    var scheduleRemindConfigs = await _scheduleRemindConfigs.GetListAsync(scheduleId: item1.Id);
+                    var scheduleRemindConfigs = await _scheduleRemindConfigRepository.GetListAsync(scheduleId: schedule.Id);
 
-                    foreach (var item2 in scheduleRemindConfigs)
+                    foreach (var scheduleRemindConfig in scheduleRemindConfigs)
                     {
-                        item2.UserId = userId;
-                        await _scheduleRemindConfigs.UpdateAsync(item2);
+                        scheduleRemindConfig.UserId = userId;
+                        await _scheduleRemindConfigRepository.UpdateAsync(scheduleRemindConfig);
                     }
                 }
 
                 var workItems = await _workItemRepository.GetListAsync(imei: imei);
 
                 _logger.LogDebug("需要更新的事项数据有:" + workItems.Count + "条");
-                foreach (var item1 in workItems)
+                foreach (var workItem in workItems)
                 {
-                    item1.UserId = userId;
-                    await _workItemRepository.UpdateAsync(item1);
+                    workItem.UserId = userId;
+                    await _workItemRepository.UpdateAsync(workItem);
                 }
             }
         }

@@ -61,8 +61,8 @@ public class WorkItemParticipantAppService : ScheduleAppBaseService, IWorkItemPa
     {
         foreach (var item in userIds)
         {
-            var workItemLabelExists = (await _workItemParticipantRepository.GetQueryableAsync()).Any(x => x.WorkItemId == workItemId&&x.UserId==item);
-            if (workItemLabelExists==false)
+            var workItemParticipantExists = (await _workItemParticipantRepository.GetQueryableAsync()).Any(x => x.WorkItemId == workItemId&&x.UserId==item);
+            if (workItemParticipantExists==false)
             {
                 var workItemParticipant = new WorkItemParticipant()
                 {
