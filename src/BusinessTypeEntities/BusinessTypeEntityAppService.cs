@@ -103,9 +103,9 @@ namespace Jalrinix.Schedule.BusinessTypeEntities
             // Scans only the first 5000 rows returned by the unfiltered, unsorted list, so a key
             // beyond that window is not found. The key match is exact and case-sensitive, and when
             // keys repeat, the first match wins.
-            var query = (await _businessTypeEntityRepository.GetListAsync(null, null, null, null, null, 5000, 0)).FirstOrDefault(x => x.Key == key);
+            var entity = (await _businessTypeEntityRepository.GetListAsync(null, null, null, null, null, 5000, 0)).FirstOrDefault(x => x.Key == key);
             // When no entity matches, the null result is passed straight to the mapper.
-            return ObjectMapper.Map<BusinessTypeEntity, BusinessTypeEntityDto>(query);
+            return ObjectMapper.Map<BusinessTypeEntity, BusinessTypeEntityDto>(entity);
         }
 
         /// <summary>
@@ -113,10 +113,10 @@ namespace Jalrinix.Schedule.BusinessTypeEntities
         /// </summary>
         public virtual async Task<string> GetBusinessTypeNameByKey(string key)
         {
-            var query = await GetBaseBusinessType(key);
+            var businessType = await GetBaseBusinessType(key);
             // An unknown key yields an empty string rather than null, so callers can display the
             // result directly.
-            return query == null ? "" : query.Name;
+            return businessType == null ? "" : businessType.Name;
         }
     }
 }

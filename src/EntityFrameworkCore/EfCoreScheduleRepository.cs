@@ -128,7 +128,7 @@ public class EfCoreScheduleRepository : EfCoreRepository<ScheduleDbContext, Sche
                     ScheduleLabel = scheduleLabels.ElementAtOrDefault(i),
                     ScheduleParticipant = scheduleParticipants.ElementAtOrDefault(i),
                     WorkItem = scheduleWorkItems.ElementAtOrDefault(i),
-                    ScheduleBusinesses = scheduleBusinesses.ElementAtOrDefault(i)
+                    ScheduleBusiness = scheduleBusinesses.ElementAtOrDefault(i)
                 });
             }
         }

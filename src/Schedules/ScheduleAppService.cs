@@ -226,7 +226,7 @@ namespace Jalrinix.Schedule.Schedules
                 scheduleOutput.ActualEndTime = schedules[0].SchedulePlanning.ActualEndTime;
                 scheduleOutput.RemindRule = schedules[0].ScheduleRemindConfig == null ? "" : schedules[0].ScheduleRemindConfig.RemindRule;
                 scheduleOutput.BusinessTypes = ObjectMapper.Map<List<ScheduleBusiness>, List<ScheduleBusinessOutputDto>>(
-                    schedules.Where(x => x.ScheduleBusinesses != null).Select(x => x.ScheduleBusinesses).ToList());
+                    schedules.Where(x => x.ScheduleBusiness != null).Select(x => x.ScheduleBusiness).ToList());
                 foreach (var item in scheduleOutput.BusinessTypes)
                 {
                     item.BusinessTypeName = await _businessTypeEntityAppService.GetBusinessTypeNameByKey(item.BusinessType);
@@ -396,7 +396,7 @@ namespace Jalrinix.Schedule.Schedules
             };
             if (input.BusinessTypes.Count > 0)
             {
-                workItemCreate.BusinessType = input.BusinessTypes.ToList()[0].BusinessType;
+                workItemCreate.BusinessType = input.BusinessTypes[0].BusinessType;
             }
 
             await _workItemAppService.CreateAsync(workItemCreate);

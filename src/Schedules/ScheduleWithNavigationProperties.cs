@@ -17,5 +17,5 @@ public class ScheduleWithNavigationProperties
     public ScheduleLabel ScheduleLabel { get; set; }
     public ScheduleParticipant ScheduleParticipant { get; set; }
     public WorkItem WorkItem { get; set; }
-    public ScheduleBusiness ScheduleBusinesses { get; set; }
+    public ScheduleBusiness ScheduleBusiness { get; set; }
 }

@@ -70,10 +70,10 @@ public class WorkItemAppService : ScheduleAppBaseService, IWorkItemAppService
     {
         //根据ScheduleId获取WorkItem集合
         var workItemWithNavigationProperties =  await _workItemRepository.GetListWithNavigationPropertiesByScheduleIdAsync(input.ScheduleId);
-        var scheduleEntity = workItemWithNavigationProperties.Select(x => x.ScheduleEntity).ToList();
+        var scheduleEntities = workItemWithNavigationProperties.Select(x => x.ScheduleEntity).ToList();
         //创建返回结果集合
         var workItemOutputDtos = new List<WorkItemOutputDto>();
-        if (scheduleEntity.Count == 0)
+        if (scheduleEntities.Count == 0)
         {
             return new PagedResultDto<WorkItemOutputDto>
             {
@@ -83,9 +83,9 @@ public class WorkItemAppService : ScheduleAppBaseService, IWorkItemAppService
         }
         //用户Id列表，用于过滤WorkItem数据
         var userIds = new List<Guid>();
-        if (scheduleEntity[0].UserId != null)
+        if (scheduleEntities[0].UserId != null)
         {
-            userIds.Add(scheduleEntity[0].UserId!.Value);
+            userIds.Add(scheduleEntities[0].UserId!.Value);
             var participantUserIds = workItemWithNavigationProperties
                 .Where(x=>x.WorkItemParticipant != null)
                 .Select(x => x.WorkItemParticipant)
@@ -93,7 +93,7 @@ public class WorkItemAppService : ScheduleAppBaseService, IWorkItemAppService
             userIds.AddRange(participantUserIds);
         }
 
-        if (!CheckUser(userIds, scheduleEntity[0].Imei))
+        if (!CheckUser(userIds, scheduleEntities[0].Imei))
         {
             return null;
         }
@@ -204,7 +204,7 @@ public class WorkItemAppService : ScheduleAppBaseService, IWorkItemAppService
             await _workItemParticipantAppService.AddWorkItemParticipantListAsync(workItem.Id,input.ScheduleParticipantIds);
         }
 
-        var workItemBusiness = new WorkItemBusiness();
+        WorkItemBusiness workItemBusiness;
         if (input.BusinessType.IsNullOrEmpty())
         {
             var businessTypeDto=await _businessTypeEntityAppService.GetBaseBusinessType(BusinessTypeEntityConsts.GetBaseBusinessType());
