@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Jalrinix.AbpExtensions.Users;
 using Jalrinix.Schedule.BusinessTypeEntities;
+using Jalrinix.Schedule.Permissions;
 using Jalrinix.Schedule.ScheduleBusinesses;
 using Jalrinix.Schedule.ScheduleCycles;
 using Jalrinix.Schedule.ScheduleFiles;
@@ -404,7 +405,7 @@ namespace Jalrinix.Schedule.Schedules
             return ObjectMapper.Map<ScheduleEntity, ScheduleDto>(schedule);
         }
 
-        [Authorize("Schedule.Schedules.Edit")]
+        [Authorize(SchedulePermissions.Schedules.Edit)]
         public virtual async Task<ScheduleDto> UpdateAsync(Guid id, ScheduleUpdateDto input)
         {
             var userId = CurrentUser.GetId();
